@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Map;
-using Json;
+using LitJson;
 
 public class GameData : MonoBehaviour {
 	
@@ -197,7 +197,7 @@ public class GameData : MonoBehaviour {
 			if(LitJsonUse){
 		
 				//JSONデータの作成
-				data_str = (Json.JsonMapper.ToJson(sd));
+				data_str = (JsonMapper.ToJson(sd));
 			
 				//datの暗号化
 				data_str = w.ango(data_str,w.getSetAngoKey (),w.getSetAngoIV ());
@@ -297,7 +297,7 @@ public class GameData : MonoBehaviour {
 			if(LitJsonUse){
 		
 				//JSONデータの作成
-				data_str = (Json.JsonMapper.ToJson(csd));
+				data_str = (JsonMapper.ToJson(csd));
 			
 				//datの暗号化
 				data_str = w.ango(data_str,w.getSetAngoKey (),w.getSetAngoIV ());

@@ -115,7 +115,7 @@ public class MoveByPlayer : MonoBehaviour
 				hit = w.hitRay (Input.mousePosition, "Event");
 				if (hit.transform != null) {
 						MapChara ob = hit.transform.gameObject.GetComponent<MapChara> ();
-						if (ob.type != MapChara.Type.EVENT)
+						if (ob.type != MapChara.Type.NPC)
 								return false;
 						if (ob.gameObject.GetComponent<EventSys.Object> ().startType == EventSys.Object.StartType.HIT)
 				return false;

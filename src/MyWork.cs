@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Linq;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SimpleJSON;
 using System.Net.NetworkInformation;
 
 public class MyWork : MonoBehaviour

@@ -19,7 +19,8 @@ namespace Map
 
         public enum ParaF
         {
-            ATTACKTIME
+            ATTACKTIME,
+            AVOID
         }
         GameData gd;
         Game.PlayerData playerD;

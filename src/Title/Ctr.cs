@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GameSystem;
-using Util;
 using Game;
 using Menu;
 

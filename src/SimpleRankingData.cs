@@ -1,0 +1,7 @@
+namespace GameSystem
+{
+	//ランキング用のデータ
+	public class SimpleRankingData
+	{
+	}
+}
