@@ -495,8 +495,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				string n = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-				string english = n.Length == 2 ? System.Globalization.CultureInfo.GetCultureInfo(n).EnglishName : "";
+				string english = System.Globalization.CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0];
 				SystemLanguage l;
 				return Enum.TryParse(english, out l) ? l : SystemLanguage.Unknown;
 			}
