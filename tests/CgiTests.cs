@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Specialized;
+using System.Net;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -28,6 +30,13 @@ public class CgiTests
 		Assert.Equal(MyCGI.END, Run(() => { Host.SetMouse(new Vector3(160, 240, 0), Host.frameCount % 2 == 0); t.task(); return cgi.login(); }));
 		Assert.Empty(Host.errors);
 		return cgi;
+	}
+
+	// another player on another device, straight through the server's protocol
+	static void Post(GameServer server, string cgi, params string[] f)
+	{
+		using (WebClient c = new WebClient())
+			c.UploadValues("http://127.0.0.1:" + server.port + "/unity/mobile/common/" + cgi, new NameValueCollection { { "data", string.Join(MyCGI.sep, f) } });
 	}
 
 	[Fact]
@@ -60,11 +69,13 @@ public class CgiTests
 			Assert.Equal(MyCGI.OK, Run(() => cgi.rankingList("stage1")));
 			Assert.Equal(new[] { "-1", "-1", "false" }, cgi.rankingListGet());
 
+			Post(server, "user.cgi", "new", "other-device", "rival");
+			Post(server, "ranking.cgi", "add", "stage1", "2", "30");
 			Assert.Equal(MyCGI.OK, Run(() => cgi.rankingAdd("stage1", 50)));
 			Assert.Equal(MyCGI.OK, Run(() => cgi.rankingList("stage1")));
-			Assert.Equal(new[] { "1", "50", "no name" + MyCGI.sep + "50" }, cgi.rankingListGet());
+			Assert.Equal(new[] { "1", "50", string.Join(MyCGI.sep, "no name", "50", "rival", "30") }, cgi.rankingListGet());
 			Assert.Equal(MyCGI.OK, Run(() => cgi.rankingRank("stage1")));
-			Assert.Equal(new[] { 1, 1 }, cgi.rankingRankGet());
+			Assert.Equal(new[] { 1, 2 }, cgi.rankingRankGet());
 		}
 	}
 }
