@@ -115,7 +115,8 @@ namespace UnityEngine
 		public static Vector3 WorldToScreenPoint(Camera camera, Vector3 world) { return camera.WorldToScreen(world); }
 
 		// ---- the engine's own work ----
-		internal static IEnumerable<GameObject> Scene() { return scene.ToArray(); }
+		// Every object in the scene, in creation order (the host lists them too).
+		public static IEnumerable<GameObject> Scene() { return scene.ToArray(); }
 
 		static List<MonoBehaviour> Behaviours()
 		{

@@ -1,0 +1,327 @@
+// The scenes and prefabs that Unity would load from the editor's files. Each holds just the objects,
+// components, names, layers, tags and Inspector fields that the game's code looks up, and buttons
+// wired to the button_* methods the way the editor would. Screen: 320x480; a canvas's root sits at
+// its middle and its graphics are kept to the edges, so taps in the middle reach the map.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using EventSys;
+
+public static class World
+{
+	public static void Register()
+	{
+		Host.RegisterScene("Title", Title);
+		Host.RegisterScene("Game", Game);
+		Host.RegisterScene("Collection", () => { });	// its contents are not in this code
+		Host.PlaceholderType("sound/", typeof(AudioClip));
+		Host.PlaceholderType("Prefabs/Map/Jimen/", typeof(Material));
+		Host.PlaceholderType("sys/", typeof(Texture2D));
+		Host.PlaceholderType("mydraw_imgalpha", typeof(Material));
+		Host.RegisterPrefab("Prefabs/Map/Jimen/JimenBase", JimenBase);
+		foreach (string tip in new[] { "maptip_0000_1", "maptip_0001_2", "maptip_0002_3", "maptip_0031_32", "maptip_0032_33", "maptip_0048_49", "maptip_0049_50" })
+			Host.RegisterPrefab("Prefabs/Map/JimenPrefabs/" + tip, () => Go(tip, null, typeof(Map.Tip)));
+		Host.RegisterPrefab("Prefabs/Map/JimenUe/sign", Sign);
+		Host.RegisterPrefab("Prefabs/Map/Charas/Enemy", () => Chara("Enemy", "Enemy", typeof(CharacterController)));
+		Host.RegisterPrefab("Prefabs/Map/Charas/EventChara", () => Chara("EventChara", "Event", typeof(BoxCollider), typeof(EventSys.Object)));
+		Host.RegisterPrefab("Prefabs/Battle/EnemyStatus", EnemyStatus);
+		Host.RegisterPrefab("Prefabs/Battle/Point", Point);
+	}
+
+	// ---- Title ----
+	static void Title()
+	{
+		Go("GameData", null, typeof(GameData));
+		Canvas canvas = Canvas("Canvas", true);
+		Title.Ctr ctr = canvas.gameObject.AddComponent<Title.Ctr>();
+		ctr.canvas = canvas;
+		Text("text_title", canvas.transform, 0, 120, 300, 40, "Title");
+		Button("button_new", canvas.transform, 0, -60, 200, 30, ctr, "button_new");
+		Button("button_load", canvas.transform, 0, -100, 200, 30, ctr, "button_load");
+		Button("button_collection", canvas.transform, 0, -140, 200, 30, ctr, "button_collection");
+		Go("EventSystem", null, typeof(EventSystem));
+	}
+
+	// ---- Game ----
+	static void Game()
+	{
+		// Made first: the camera's Start must run before the map's (the map snaps it to the player).
+		GameObject rig = Go("CameraCtr", null);
+		GameObject cam = Go("Main Camera", rig.transform, typeof(Camera));
+		cam.tag = "MainCamera";
+		cam.transform.localRotation = Quaternion.Euler(new Vector3(58, 0, 0));	// looks down at the player
+
+		GameObject mapOb = Go("Map", null);
+		GameObject ev = Go("Event", mapOb.transform);
+		GameObject player = Chara("Player", "Player", typeof(CharacterController), typeof(MoveByPlayer));
+		player.transform.SetParent(ev.transform);
+		player.transform.localPosition = new Vector3(0, 0.5f, 0);
+		player.tag = "Player";
+		MapChara pc = player.GetComponent<MapChara>();
+		pc.type = MapChara.Type.PLAYER;
+		CharacterController cc = player.GetComponent<CharacterController>();
+		cc.radius = 0.3f; cc.height = 1;
+
+		CameraCtr camCtr = rig.AddComponent<CameraCtr>();
+		camCtr.target_chara = player.transform;
+		camCtr.camera = cam.GetComponent<Camera>();
+
+		Map.Map map = mapOb.AddComponent<Map.Map>();
+		map.ob_parent_jimen = Go("Jimen", mapOb.transform);
+		map.ob_parent_jimenUe = Go("JimenUe", mapOb.transform);
+		map.ob_parent_event = ev;
+		map.playerM = pc;
+
+		Canvas canvas = Canvas("Canvas", true);
+		Transform c = canvas.transform;
+		map.text_mapName = Text("text_mapName", c, 0, 225, 200, 20);
+		Ui("Mask", c, 0, 0, 0, 0);
+		Transform efLayer = Ui("EfLayer", c, 0, 0, 0, 0).transform;
+
+		GameObject ps = Ui("PlayerStatus", c, -110, 185, 90, 60);
+		ps.AddComponent<Image>();
+		PlayerStatusBar(ps, pc);
+
+		GameObject bt = Ui("Battle", c, 0, 0, 0, 0);
+		Battle.Battle battle = bt.AddComponent<Battle.Battle>();
+		battle.player = pc;
+		battle.gauge_attack = Gauge("gauge_attack", bt.transform, -110, CommandGauge.Mode.ATTACK, null, null);
+		battle.gauge_guard = Gauge("gauge_guard", bt.transform, 0, CommandGauge.Mode.GUARD, battle, "button_guard");
+		battle.button_magic_bt = Button("button_magic", bt.transform, 110, -215, 80, 40, battle, "button_magic");
+		battle.text_magic_name = Text("text_magic_name", battle.button_magic_bt.transform, 0, 8, 80, 16);
+		battle.text_magic_mp = Text("text_magic_mp", battle.button_magic_bt.transform, 0, -8, 80, 16);
+
+		MoveByPlayer move = player.GetComponent<MoveByPlayer>();
+		move.attack_range = 1.5f;
+		move.cameractr = camCtr;
+		move.gauge = battle.gauge_attack;
+		move.battle = battle;
+
+		Go("EventSystem", null, typeof(EventSystem));
+		GameObject gameCtrOb = Go("GameCtr", null);
+		Game.GameCtr gameCtr = gameCtrOb.AddComponent<Game.GameCtr>();
+		gameCtr.canvas = canvas;
+		gameCtr.ob_over = Ui("Over", c, 0, 0, 0, 0);
+		Text("text_over", gameCtr.ob_over.transform, 0, 40, 200, 30, "GAME OVER");
+		Button("button_over", gameCtr.ob_over.transform, 0, -40, 200, 30, gameCtr, "button_over");
+		gameCtr.ob_over.SetActive(false);
+		Button menuButton = Button("button_menu", c, 120, 215, 70, 40, gameCtr, "button_menu");
+
+		GameObject scriptOb = Go("ScriptCtr", null);
+		ScriptCtr script = scriptOb.AddComponent<ScriptCtr>();
+		ScriptCtrData data = scriptOb.AddComponent<ScriptCtrData>();
+		script.scriptCtrData = data;
+		gameCtr.scriptCtr = script;
+		data.map = map;
+		data.player = pc;
+		data.cameraCtr = camCtr;
+		data.canvas = canvas;
+		data.efLayer = efLayer;
+		data.button_menu = menuButton;
+		data.textSys = TextSys(c);
+		data.selectSet = SelectSet(c);
+		GameObject gold = Ui("MyGold", c, 110, 150, 90, 20);
+		data.myGold = gold.AddComponent<MyGold>();
+		data.myGold.text_gold = Text("text_gold", gold.transform, 0, 0, 90, 20);
+		gold.SetActive(false);
+		GameObject illust = Ui("img_illust", c, 0, 0, 200, 200);
+		data.img_illust = illust.AddComponent<Image>();
+		illust.SetActive(false);
+
+		GameObject bar = Ui("SmallTextBar", c, 0, 0, 0, 0);
+		Game.SmallTextBar stb = bar.AddComponent<Game.SmallTextBar>();
+		stb.rect_bar = (RectTransform)Ui("bar", bar.transform, 0, 0, 0, 0).transform;
+		stb.text = Text("text", stb.rect_bar, 0, 0, 300, 20);
+		stb.rect_text = stb.text.rectTransform;
+
+		Canvas top = Canvas("CanvasTop", true);
+		Ui("LayerInfo", top.transform, 0, 0, 0, 0);
+		Canvas("BannerCanvas", true);
+	}
+
+	static void PlayerStatusBar(GameObject ob, MapChara player)
+	{
+		Battle.PlayerStatusBar psb = ob.AddComponent<Battle.PlayerStatusBar>();
+		psb.player = player;
+		psb.ef_shake = ob.AddComponent<GOEffectShake>();
+		psb.ef_shake.enabled = false;
+		psb.ef_blink = Blink(ob);
+		psb.ef_blink.enabled = false;
+		psb.text_lv = Text("text_lv", ob.transform, 0, 22, 90, 14);
+		psb.text_lvnext = Text("text_lvnext", ob.transform, 0, 8, 90, 14);
+		psb.text_hp = Text("text_hp", ob.transform, 0, -8, 90, 14);
+		psb.text_mp = Text("text_mp", ob.transform, 0, -22, 90, 14);
+	}
+
+	// A gauge at the bottom: its bar image blinks when full; the button starts it.
+	static CommandGauge Gauge(string name, Transform parent, float x, CommandGauge.Mode mode, Component target, string method)
+	{
+		Button b = Button(name, parent, x, -215, 100, 40, target, method);
+		CommandGauge g = b.gameObject.AddComponent<CommandGauge>();
+		g.button = b;
+		g.mode = mode;
+		GameObject img = Ui("img_gauge", b.transform, 0, 10, 100, 10);
+		g.img_gauge = img.AddComponent<Image>();
+		g.ef_blink = Blink(img);
+		g.text_success = Text("text_success", b.transform, 0, 30, 100, 16);
+		g.text_success.gameObject.SetActive(false);
+		if (mode == CommandGauge.Mode.ATTACK) g.text_up = Text("text_up", b.transform, 0, -8, 100, 16);
+		else g.text_combo = Text("text_combo", b.transform, 0, -8, 100, 16);
+		return g;
+	}
+
+	static UIImageEffectBlinkColor Blink(GameObject imageOb)
+	{
+		UIImageEffectBlinkColor blink = imageOb.AddComponent<UIImageEffectBlinkColor>();
+		blink.rgba = new[] { 255, 0, 0, 255 };
+		return blink;
+	}
+
+	// The event text window at the bottom; tapping it (button_tap) moves the text on.
+	static TextSys TextSys(Transform c)
+	{
+		GameObject main = Ui("TextSys", c, 0, -150, 0, 0);
+		TextSys ts = main.AddComponent<TextSys>();
+		ts.ob_main = main;
+		ts.rect_main = (RectTransform)main.transform;
+		Button tap = Button("button_tap", main.transform, 0, 0, 300, 70, ts, "button_tap");
+		ts.ob_window = tap.gameObject;
+		ts.text = Text("text", tap.transform, 0, 0, 280, 50);
+		ts.text.gameObject.SetActive(false);
+		ts.ob_okuri = Ui("okuri", tap.transform, 140, -30, 10, 10);
+		ts.ob_okuri.AddComponent<Image>();
+		ts.ob_okuri.SetActive(false);
+		ts.ob_face = Ui("face", tap.transform, -120, 50, 0, 0);
+		ts.img_face = Ui("img_face", ts.ob_face.transform, 0, 0, 40, 40).AddComponent<Image>();
+		ts.text_name = Text("text_name", ts.ob_face.transform, 50, 0, 60, 16);
+		ts.ob_face.SetActive(false);
+		Button simau = Button("button_simau", tap.transform, 140, 30, 20, 20, ts, "button_simau");
+		ts.text_closeButton = Text("text_closeButton", simau.transform, 0, 0, 20, 20, "<");
+		tap.gameObject.SetActive(false);
+		return ts;
+	}
+
+	static SelectSet SelectSet(Transform c)
+	{
+		GameObject ob = Ui("SelectSet", c, 0, 40, 0, 0);
+		SelectSet s = ob.AddComponent<SelectSet>();
+		s.buttons = new Button[3];
+		s.texts = new Text[3];
+		for (int i = 0; i < 3; i++)
+		{
+			s.buttons[i] = Button("button_select" + i, ob.transform, 0, 40 - 40 * i, 200, 30, s, "button", i);
+			s.texts[i] = Text("text_select" + i, s.buttons[i].transform, 0, 0, 200, 30);
+		}
+		ob.SetActive(false);
+		return s;
+	}
+
+	// ---- prefabs ----
+	// A ground tile: its material is set by the map; taps on the ground (layer Ground, tag Jimen) move the player.
+	static GameObject JimenBase()
+	{
+		GameObject ob = Go("JimenBase", null, typeof(Renderer), typeof(Map.Tip), typeof(BoxCollider));
+		ob.GetComponent<BoxCollider>().size = new Vector3(1, 0.1f, 1);
+		ob.layer = LayerMask.NameToLayer("Ground");
+		ob.tag = "Jimen";
+		return ob;
+	}
+
+	// The place-name sign over a tile: MapName writes the name into its world-space text.
+	static GameObject Sign()
+	{
+		GameObject ob = Go("sign", null, typeof(Map.Tip));
+		Map.MapName mn = ob.AddComponent<Map.MapName>();
+		GameObject canvas = Go("Canvas", ob.transform, typeof(Canvas));
+		canvas.transform.localPosition = new Vector3(0, 1, 0);
+		mn.text_name = Text("text_name", canvas.transform, 0, 0, 1, 0.3f);
+		return ob;
+	}
+
+	// A map character: MapChara with its sprite (and the sprite's child the code scales), on a layer, tagged Chara.
+	static GameObject Chara(string name, string layer, params Type[] more)
+	{
+		GameObject ob = Go(name, null, typeof(MapChara));
+		foreach (Type t in more) ob.AddComponent(t);
+		ob.layer = LayerMask.NameToLayer(layer);
+		ob.tag = "Chara";
+		MapChara mc = ob.GetComponent<MapChara>();
+		mc.spriteRenderer = Go("sprite", ob.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		Go("spriteSet1_5", mc.spriteRenderer.transform, typeof(SpriteRenderer));
+		mc.charaC = ob.GetComponent<CharacterController>();
+		return ob;
+	}
+
+	static GameObject EnemyStatus()
+	{
+		GameObject ob = Ui("EnemyStatus", null, 0, 0, 0, 0);
+		Battle.EnemyStatusBar bar = ob.AddComponent<Battle.EnemyStatusBar>();
+		bar.text_name = Text("text_name", ob.transform, 0, 22, 90, 14);
+		bar.text_lv = Text("text_lv", ob.transform, 0, 8, 90, 14);
+		bar.text_lvnext = Text("text_lvnext", ob.transform, 0, -8, 90, 14);
+		bar.text_hp = Text("text_hp", ob.transform, 0, -22, 90, 14);
+		bar.text_mp = Text("text_mp", ob.transform, 0, -36, 90, 14);
+		bar.ef_shake = ob.AddComponent<GOEffectShake>();
+		bar.ef_shake.enabled = false;
+		GameObject face = Ui("img_face", ob.transform, -60, 0, 30, 30);
+		bar.img_face = face.AddComponent<Image>();
+		bar.ef_blink = Blink(face);
+		bar.ef_blink.enabled = false;
+		return ob;
+	}
+
+	// The damage number that rises over a character.
+	static GameObject Point()
+	{
+		GameObject ob = Go("Point", null, typeof(global::Point));
+		GameObject canvas = Go("Canvas", ob.transform, typeof(Canvas));
+		ob.GetComponent<global::Point>().text = Text("text", canvas.transform, 0, 0, 1, 0.3f);
+		return ob;
+	}
+
+	// ---- building blocks ----
+	public static GameObject Go(string name, Transform parent, params Type[] components)
+	{
+		GameObject ob = new GameObject(name, components);
+		if (parent != null) ob.transform.SetParent(parent);
+		return ob;
+	}
+
+	// A UI object at (x, y) from its parent, w x h pixels.
+	public static GameObject Ui(string name, Transform parent, float x, float y, float w, float h)
+	{
+		GameObject ob = new GameObject(name, typeof(RectTransform));
+		if (parent != null) ob.transform.SetParent(parent);
+		RectTransform r = (RectTransform)ob.transform;
+		r.localPosition = new Vector3(x, y, 0);
+		r.sizeDelta = new Vector2(w, h);
+		return ob;
+	}
+
+	public static Text Text(string name, Transform parent, float x, float y, float w, float h, string text = "")
+	{
+		Text t = Ui(name, parent, x, y, w, h).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	// A button with its image, wired like the editor (no target: left unwired).
+	public static Button Button(string name, Transform parent, float x, float y, float w, float h, Component target, string method, object arg = null)
+	{
+		GameObject ob = Ui(name, parent, x, y, w, h);
+		ob.AddComponent<Image>();
+		Button b = ob.AddComponent<Button>();
+		if (target != null) b.onClick.AddPersistentListener(target, method, arg);
+		return b;
+	}
+
+	// A screen canvas rooted at the screen's middle; with rays, its buttons take clicks.
+	public static Canvas Canvas(string name, bool rays)
+	{
+		GameObject ob = Ui(name, null, Screen.width / 2, Screen.height / 2, Screen.width, Screen.height);
+		Canvas canvas = ob.AddComponent<Canvas>();
+		if (rays) ob.AddComponent<GraphicRaycaster>();
+		return canvas;
+	}
+}
