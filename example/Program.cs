@@ -40,12 +40,12 @@ public static class Play
 		switch (w[0])
 		{
 			case "wait": Wait(F(w[1])); return "";
-			case "click": return Click(arg) ? "" : "no button " + arg + "\n";
+			case "click": return Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 1) ? "" : "no button " + arg + "\n";
 			case "tap": return Tap(arg) ? "" : "nothing to tap: " + arg + "\n";
 			case "tapat": TapAt(F(w[1]), F(w[2])); return "";
 			case "drag": Drag(F(w[1]), F(w[2])); return "";
 			case "show": return Show();
-			default: return "commands: wait S, click NAME, tap NAME, tapat X Z, drag DX DY, show, quit\n";
+			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, quit\n";
 		}
 	}
 
@@ -63,10 +63,13 @@ public static class Play
 		}
 	}
 
-	// Clicks the active UI button of that name, then runs a frame.
-	public static bool Click(string name)
+	// Clicks the n-th (from 1) active UI button of that name and runs a frame. As in Unity, where
+	// a click is handled within a frame, objects made by the last frame have started by then.
+	public static bool Click(string name, int n = 1)
 	{
-		bool clicked = Active<Button>().Any(x => x.name == name && Host.Click(x));
+		Frames(1);
+		Button b = Active<Button>().Where(x => x.name == name).Skip(n - 1).FirstOrDefault();
+		bool clicked = Host.Click(b);
 		Frames(1);
 		return clicked;
 	}

@@ -27,6 +27,16 @@ public static class World
 		Host.RegisterPrefab("Prefabs/Map/Charas/EventChara", () => Chara("EventChara", "Event", typeof(BoxCollider), typeof(EventSys.Object)));
 		Host.RegisterPrefab("Prefabs/Battle/EnemyStatus", EnemyStatus);
 		Host.RegisterPrefab("Prefabs/Battle/Point", Point);
+		Host.RegisterPrefab("Prefabs/Battle/Ef/Magic/EfMagicArea", EfMagicArea);
+		Host.RegisterPrefab("Prefabs/Etc/Lvup", () => Go("Lvup", null, typeof(Game.EfLvup)));
+		Host.RegisterPrefab("Prefabs/Event/Ef_fade", EfFade);
+		Host.RegisterPrefab("Prefabs/Event/Ef_fade_circle", EfFadeCircle);
+		Host.RegisterPrefab("Prefabs/Event/Shop", Shop);
+		Host.RegisterPrefab("Prefabs/Event/Buy", Buy);
+		Host.RegisterPrefab("Prefabs/Info", Info);
+		Host.RegisterPrefab("Prefabs/Menu/Menu", Menu);
+		Host.RegisterPrefab("Prefabs/Menu/SaveAndLoad", SaveAndLoad);
+		Host.RegisterPrefab("Prefabs/My/MyWindow", MyWindow);
 	}
 
 	// ---- Title ----
@@ -277,6 +287,139 @@ public static class World
 		GameObject ob = Go("Point", null, typeof(global::Point));
 		GameObject canvas = Go("Canvas", ob.transform, typeof(Canvas));
 		ob.GetComponent<global::Point>().text = Text("text", canvas.transform, 0, 0, 1, 0.3f);
+		return ob;
+	}
+
+	// The spell's area: rings copied from a hidden one.
+	static GameObject EfMagicArea()
+	{
+		GameObject ob = Go("EfMagicArea", null);
+		Battle.Ef.Magic.AreaCircle area = ob.AddComponent<Battle.Ef.Magic.AreaCircle>();
+		GameObject one = Go("one", ob.transform, typeof(SpriteRenderer));
+		area.base_one = one.AddComponent<Battle.Ef.Magic.AreaCircleOne>();
+		area.base_one.spriteR = one.GetComponent<SpriteRenderer>();
+		one.SetActive(false);
+		return ob;
+	}
+
+	static GameObject EfFade()
+	{
+		GameObject ob = Ui("Ef_fade", null, 0, 0, 320, 480);
+		ob.AddComponent<EfFade>().img = ob.AddComponent<Image>();
+		return ob;
+	}
+
+	// The circle's mask shrinks and grows (no picture here, so it covers nothing).
+	static GameObject EfFadeCircle()
+	{
+		GameObject ob = Ui("Ef_fade_circle", null, 0, 0, 0, 0);
+		ob.AddComponent<EfFadeCircle>().rect = (RectTransform)Ui("mask", ob.transform, 0, 0, 0, 0).transform;
+		return ob;
+	}
+
+	static GameObject Shop()
+	{
+		GameObject ob = Ui("Shop", null, 0, 0, 0, 0);
+		EventSys.Shop.Shop shop = ob.AddComponent<EventSys.Shop.Shop>();
+		shop.ob_menu = Ui("menu", ob.transform, 0, 0, 0, 0);
+		Button("button_menu_buy", shop.ob_menu.transform, 0, 40, 200, 30, shop, "button_menu_buy");
+		Button("button_menu_sell", shop.ob_menu.transform, 0, 0, 200, 30, shop, "button_menu_sell");
+		Button("button_menu_cancel", shop.ob_menu.transform, 0, -40, 200, 30, shop, "button_menu_cancel");
+		return ob;
+	}
+
+	// The goods list: slots copied from the hidden ShopItemBase, and the amount picker.
+	static GameObject Buy()
+	{
+		GameObject ob = Ui("Buy", null, 0, 0, 300, 440);
+		ob.AddComponent<Image>();
+		EventSys.Shop.ItemListCtr list = ob.AddComponent<EventSys.Shop.ItemListCtr>();
+		GameObject items = Ui("Items", ob.transform, 0, 0, 0, 0);
+		Button slot = Button("ShopItemBase", items.transform, -100, 150, 90, 60, null, null);
+		EventSys.Shop.Item item = slot.gameObject.AddComponent<EventSys.Shop.Item>();
+		item.button = slot;
+		item.ob_normal = Ui("normal", slot.transform, 0, 0, 0, 0);
+		item.text_normal_name = Text("text_normal_name", item.ob_normal.transform, 0, 10, 90, 20);
+		item.img_normal_icon = Ui("img_normal_icon", item.ob_normal.transform, -35, 10, 20, 20).AddComponent<Image>();
+		item.text_normal_price = Text("text_normal_price", item.ob_normal.transform, 0, -10, 90, 20);
+		item.ob_lock = Ui("lock", slot.transform, 0, 0, 0, 0);
+		item.text_lock_name = Text("text_lock_name", item.ob_lock.transform, 0, 10, 90, 20);
+		item.img_lock_icon = Ui("img_lock_icon", item.ob_lock.transform, -35, 10, 20, 20).AddComponent<Image>();
+		item.sprites_icon = new Sprite[8];	// one per Game.Item.Type (no art here)
+		item.ob_select = Ui("select", slot.transform, 0, 0, 0, 0);
+		item.ob_select.SetActive(false);
+		slot.gameObject.SetActive(false);
+		list.ob_itemBase = slot.gameObject;
+		list.text_des = Text("text_des", ob.transform, 0, -150, 280, 40);
+		list.text_page = Text("text_page", ob.transform, 0, -190, 60, 20);
+		Button("button_back", ob.transform, -100, -190, 60, 30, list, "button_back");
+		Button("button_next", ob.transform, 100, -190, 60, 30, list, "button_next");
+		Button("button_cancel", ob.transform, 0, -215, 100, 20, list, "button_cancel");
+		GameObject num = Ui("NumSelect", ob.transform, 0, 0, 200, 160);
+		num.AddComponent<Image>();
+		list.numSelect = num.AddComponent<EventSys.Shop.NumSelect>();
+		list.numSelect.text_num = Text("text_num", num.transform, 0, 40, 100, 30);
+		list.numSelect.text_cap = Text("text_cap", num.transform, 0, 70, 100, 30);
+		foreach (int n in new[] { 1, -1, 10, -10 })
+			Button("button_addNum" + n, num.transform, n * 6, 0, 40, 30, list.numSelect, "button_addNum", n);
+		Button("button_ok", num.transform, -50, -50, 80, 30, list.numSelect, "button_ok");
+		Button("button_numCancel", num.transform, 50, -50, 80, 30, list.numSelect, "button_cancel");
+		num.SetActive(false);
+		return ob;
+	}
+
+	// The note shown after saving or buying; its button shrinks it away.
+	static GameObject Info()
+	{
+		GameObject ob = Ui("Info", null, 0, 0, 240, 80);
+		InfoWindow info = ob.AddComponent<InfoWindow>();
+		info.text_text = Text("text_text", ob.transform, 0, 10, 220, 40);
+		info.ef_out = ob.AddComponent<GOEffectSmallLost>();
+		info.ef_out.enabled = false;
+		Button("button_info", ob.transform, 0, -25, 100, 25, info, "button");
+		return ob;
+	}
+
+	// The status menu: the player's figures and equipment, closing, the way to the title and to saving.
+	static GameObject Menu()
+	{
+		GameObject ob = Ui("Menu", null, 0, 0, 300, 440);
+		ob.AddComponent<Image>();
+		Menu.StatusMenu status = ob.AddComponent<Menu.StatusMenu>();
+		Menu.TitleMenu title = ob.AddComponent<Menu.TitleMenu>();
+		status.text_strength = Text("text_strength", ob.transform, -70, 100, 140, 140);
+		status.text_equip = new Text[4];
+		for (int i = 0; i < 4; i++) status.text_equip[i] = Text("text_equip" + i, ob.transform, 80, 160 - 25 * i, 130, 20);
+		status.text_playTime = Text("text_playTime", ob.transform, 80, 40, 130, 20);
+		status.text_gold = Text("text_gold", ob.transform, 80, 15, 130, 20);
+		Button("button_end", ob.transform, 0, -100, 200, 30, status, "button_end");
+		Button("button_save", ob.transform, 0, -140, 200, 30, null, null);
+		Button("button_title", ob.transform, 0, -180, 200, 30, title, "button_title");
+		return ob;
+	}
+
+	static GameObject SaveAndLoad()
+	{
+		GameObject ob = Ui("SaveAndLoad", null, 0, 0, 300, 440);
+		ob.AddComponent<Image>();
+		Menu.SaveMenu menu = ob.AddComponent<Menu.SaveMenu>();
+		menu.text_slot = new Text[3];
+		for (int i = 0; i < 3; i++)
+		{
+			Button b = Button("button_slot" + i, ob.transform, 0, 120 - 70 * i, 260, 60, menu, "button_slot", i);
+			menu.text_slot[i] = Text("text_slot" + i, b.transform, 0, 0, 260, 60);
+		}
+		Button("button_cancel", ob.transform, 0, -180, 200, 30, menu, "button_cancel");
+		return ob;
+	}
+
+	static GameObject MyWindow()
+	{
+		GameObject ob = Ui("MyWindow", null, 0, 0, 260, 140);
+		MyWindowCtr win = ob.AddComponent<MyWindowCtr>();
+		win.text_title = Text("text_title", ob.transform, 0, 45, 240, 20);
+		win.text_coment = Text("text_coment", ob.transform, 0, 5, 240, 50);
+		Button("button_ok", ob.transform, 0, -45, 100, 30, win, "button_ok");
 		return ob;
 	}
 
