@@ -46,7 +46,6 @@ public static class World
 		Canvas canvas = Canvas("Canvas", true);
 		Title.Ctr ctr = canvas.gameObject.AddComponent<Title.Ctr>();
 		ctr.canvas = canvas;
-		Text("text_title", canvas.transform, 0, 120, 300, 40, "Title");
 		Button("button_new", canvas.transform, 0, -60, 200, 30, ctr, "button_new");
 		Button("button_load", canvas.transform, 0, -100, 200, 30, ctr, "button_load");
 		Button("button_collection", canvas.transform, 0, -140, 200, 30, ctr, "button_collection");
@@ -113,7 +112,6 @@ public static class World
 		Game.GameCtr gameCtr = gameCtrOb.AddComponent<Game.GameCtr>();
 		gameCtr.canvas = canvas;
 		gameCtr.ob_over = Ui("Over", c, 0, 0, 0, 0);
-		Text("text_over", gameCtr.ob_over.transform, 0, 40, 200, 30, "GAME OVER");
 		Button("button_over", gameCtr.ob_over.transform, 0, -40, 200, 30, gameCtr, "button_over");
 		gameCtr.ob_over.SetActive(false);
 		Button menuButton = Button("button_menu", c, 120, 215, 70, 40, gameCtr, "button_menu");
