@@ -30,6 +30,7 @@ public static class World
 		Host.RegisterPrefab("Prefabs/Battle/Ef/Magic/EfMagicArea", EfMagicArea);
 		Host.RegisterPrefab("Prefabs/Etc/Lvup", () => Go("Lvup", null, typeof(Game.EfLvup)));
 		Host.RegisterPrefab("Prefabs/Event/Ef_fade", EfFade);
+		Host.RegisterPrefab("Prefabs/Particles/Ef_event", () => { GameObject ob = Go("Ef_event", null, typeof(MyParticleAutoDestroy)); ob.GetComponent<MyParticleAutoDestroy>().time = 1; return ob; });	// an event's particle: gone after a second
 		Host.RegisterPrefab("Prefabs/Event/Ef_fade_circle", EfFadeCircle);
 		Host.RegisterPrefab("Prefabs/Event/Shop", Shop);
 		Host.RegisterPrefab("Prefabs/Event/Buy", Buy);
@@ -37,6 +38,7 @@ public static class World
 		Host.RegisterPrefab("Prefabs/Menu/Menu", Menu);
 		Host.RegisterPrefab("Prefabs/Menu/SaveAndLoad", SaveAndLoad);
 		Host.RegisterPrefab("Prefabs/My/MyWindow", MyWindow);
+		Host.RegisterPrefab("Prefabs/Fade", () => { GameObject ob = Go("Fade", null, typeof(MyFade)); ob.GetComponent<MyFade>().nowloading = new Texture2D(100, 20); return ob; });
 	}
 
 	// ---- Title ----

@@ -124,7 +124,7 @@ public class MyUIImageNum : MonoBehaviour {
 		digitNow = s.Length;
 		if (!zero && rightAlignment)
 		{
-			osx = (digit-s.Length)*w;
+			osx = (digit-s.Length)*w*1000*baseImageRectTrans.localScale.x;
 		}
 
 		for(int i=0;i<s.Length;i++)

@@ -44,6 +44,7 @@ public class UIImageEffectBlinkColor : MonoBehaviour
 			if (timeC >= stopTime) {
 				timeC = 0;
 				stop ();			//変色停止
+				return;
 			}
 		}
 		Color col = img.color;

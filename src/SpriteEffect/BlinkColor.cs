@@ -41,6 +41,7 @@ namespace SpriteEffect
 				if (timeC >= stopTime) {
 					timeC = 0;
 					stop ();			//変色停止
+					return;
 				}
 			}
 			Color col = img.color;
