@@ -614,12 +614,18 @@ namespace EventSys
 		//new----------------------------
 		void efScreenBlink()
 		{
-			gotoLoop();
+			//一瞬暗くして明るく戻す
+			efFade(true);
+			efFade_ef.time = 0.3f;
 		}
 
 		void efScreenShake()
 		{
-			gotoLoop();
+			//カメラを揺らして止まるまで待つ
+			GOEffectShake ef = Camera.main.gameObject.AddComponent<GOEffectShake>();
+			ef.range = 0.2f;
+			ef.time = 0.5f;
+			wait(ef.time);
 		}
 
 		void efFadeCircle(bool fadeIn)
@@ -1037,6 +1043,7 @@ namespace EventSys
 		{
 			scriptCtrData.player.cdata.setPos(x, y);
 			scriptCtrData.map.loadMapSet(mapID);
+			scriptCtrData.eventP = scriptCtrData.map.eventP;
 			scriptCtrData.cameraCtr.setPosTarget();
 			scriptCtrData.player.gameObject.GetComponent<MoveByPlayer>().moveStop();
 		}
