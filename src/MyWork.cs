@@ -855,7 +855,7 @@ public class MyWork : MonoBehaviour
 
 		var fi = new FileInfo(name);
 		
-		using (var sw = new StreamWriter(fi.OpenWrite(), System.Text.Encoding.UTF8))
+		using (var sw = new StreamWriter(fi.Create(), System.Text.Encoding.UTF8))
 		{
 			sw.Write(d);
 			
