@@ -831,8 +831,8 @@ public class MapChara : MonoBehaviour {
 		Vector3 e = tra.localPosition;
 		if(p1.x < e.x-look_range ||
 		   p1.x > e.x+look_range ||
-		   p1.y < e.y-look_range ||
-		   p1.y > e.y+look_range){
+		   p1.z < e.z-look_range ||
+		   p1.z > e.z+look_range){
 			return Vector3.zero;
 		}
 		return calcPosAttackRange(tra.localPosition, player.tra.localPosition, this.attack_range);
