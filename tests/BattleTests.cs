@@ -150,4 +150,111 @@ public class BattleTests
 		Assert.Equal("Title", Host.sceneName);
 		Assert.Empty(Host.errors);
 	}
+
+	// Waits for an enemy's warning: the guard gauge starts; returns that enemy.
+	static MapChara Warned()
+	{
+		Button guard = GameObject.Find("gauge_guard").GetComponent<Button>();
+		for (int i = 0; i < 600 && !guard.interactable; i++) Play.Frames(1);
+		return Map.Map.getAllEnemy().First(e => e != null && e.transform.FindChild("Balloon_battle(Clone)") != null);
+	}
+
+	[Fact]
+	public void APerfectGuardCutsTheHitRaisesComboAndMpWhichDecays()
+	{
+		NewGame();
+		P.cdata.setP(Para.MPMAX, 3);
+		Play.TapAt(23.5f, -15);
+		MapChara foe = Warned();
+		CommandGauge gauge = GameObject.Find("gauge_guard").GetComponent<CommandGauge>();
+		while (gauge.getPer() < 0.47f) Play.Frames(1);
+		Assert.True(Play.Click("gauge_guard"));
+		Assert.Equal("Perfect!!!", gauge.text_success.text);
+		Play.Frames(2);
+		Assert.Equal(10, P.cdata.getHp());
+		Assert.Equal(foe.cdata.getHpMax(MapChara.Type.ENEMY) - 5, foe.cdata.getHp());	// the perfect guard's counter
+		Assert.Equal(1, Gd.getComboNum());
+		Assert.Equal(1, P.cdata.getMp());
+		string shown = Play.Show();
+		Assert.Contains("text_combo: 1", shown);
+		Assert.Contains("text_up: x1.5", shown);
+		for (int i = 0; i < 8 * 60 && Gd.getComboNum() > 0; i++) Play.Frames(1);
+		Play.Frames(3);
+		Assert.Contains("text_combo: 0", Play.Show());
+		Assert.Equal(1f, Gd.getAttackUpPer());
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void MagicHitsEveryEnemyInRangeThoughTheFirstDies()
+	{
+		NewGame();
+		Gd.sd.playerData.equipAndReturnItemBox(new Game.Item(Gd.lib_i, 401));
+		Play.Frames(1);
+		Assert.Contains("text_magic_name: Fire\n  text_magic_mp: MP2\n", Play.Show().Replace("\r", ""));
+		P.cdata.setP(Para.MP, 3);
+		foreach (MapChara e in Map.Map.getAllEnemy()) e.cdata.setP(Para.HP, 1);
+		Assert.True(Play.Click("button_magic"));
+		Assert.Equal(1, P.cdata.getMp());
+		Assert.Equal(new[] { "Golem" }, Map.Map.getAllEnemy().Where(e => e != null).Select(e => e.cdata.name_en));	// beyond the spell's 6
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ABossWakesWithItsMusicGoesBackToItsPostAndStaysDead()
+	{
+		NewGame();
+		MapChara golem = Play.Find("Golem");
+		Assert.NotNull(golem.transform.FindChild("BossIcon(Clone)"));
+		P.cdata.setP(Para.HPMAX, 999);
+		P.cdata.setP(Para.HP, 999);
+		Play.Drag(216, 0);
+		Play.TapAt(22, -21);
+		Play.Wait(1.2f);
+		Assert.False(Gd.GetComponent<AudioSource>().isPlaying);
+		Play.Wait(3);
+		Assert.Equal("sound/bgm/Game/boss", Bgm);
+		Play.TapAt(27, -27);
+		Play.Wait(7);
+		Assert.Equal(new Vector3(20, 0.5f, -24), golem.transform.position);
+		Assert.Equal("sound/bgm/Game/field", Bgm);
+
+		golem.cdata.setP(Para.HP, 1);
+		P.GetComponent<MoveByPlayer>().playerAttack(golem);
+		Play.Frames(1);
+		Assert.True(golem == null);
+		Assert.True(Gd.isBossDead(40, 24, 20));
+		Assert.Equal("40_24_20", Gd.sd.bossAF.Single().key);
+		Map.Map map = GameObject.Find("Map").GetComponent<Map.Map>();
+		map.loadMapSet(40);
+		Play.Wait(2);
+		Assert.DoesNotContain("Golem", Play.Show());
+		Assert.False(map.appearEnemy(24, 20));
+		Assert.True(map.appearEnemy(13, 29));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void EquipmentAddsToPowerGuardHpMpAndSetsTheMagicButton()
+	{
+		NewGame();
+		Game.PlayerData pd = Gd.sd.playerData;
+		Func<int, Game.Item> item = id => new Game.Item(Gd.lib_i, id);
+		Assert.Equal(7, P.cdata.getPower(MapChara.Type.PLAYER));
+		pd.equipAndReturnItemBox(item(153));
+		pd.equipAndReturnItemBox(item(251));
+		Assert.Equal(7 + 6, P.cdata.getPower(MapChara.Type.PLAYER));	// 0.2 of area 1's equipment base (lv 6: 30)
+		Assert.Equal(5 + 6, P.cdata.getGuard(MapChara.Type.PLAYER));
+		Assert.Null(pd.equip(item(301)));
+		Assert.Equal(new[] { 6 + 3, 6 + 3, 0, 0 }, new[] { Para.POWER, Para.GUARD, Para.HP, Para.MP }.Select(pd.getAllEquipPara));
+		Assert.Equal(-0.1f, pd.getAllEquipPara(Map.Chara.ParaF.ATTACKTIME), 3);
+		pd.equipAndReturnItemBox(item(401));
+		pd.equipAndReturnItemBox(item(402));
+		Assert.Equal(1, pd.getItemNum(401));
+		Assert.Equal(12, P.cdata.getMpMax(MapChara.Type.PLAYER));
+		Play.Frames(1);
+		Assert.Contains("text_magic_name: Thunder\n  text_magic_mp: MP4\n", Play.Show().Replace("\r", ""));
+		Assert.True(GameObject.Find("button_magic").GetComponent<Button>().interactable);
+		Assert.Empty(Host.errors);
+	}
 }

@@ -279,7 +279,7 @@ namespace Battle
 
             //範囲内の敵にダメージ
             List<MapChara> allenemy = Map.Map.getAllEnemy();
-            foreach (MapChara r in allenemy)
+            foreach (MapChara r in allenemy.ToArray())
             {
                 if (r == null) continue;
                 // The distance is measured on the XZ plane only, so height differences do not
