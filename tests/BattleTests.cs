@@ -257,4 +257,42 @@ public class BattleTests
 		Assert.True(GameObject.Find("button_magic").GetComponent<Button>().interactable);
 		Assert.Empty(Host.errors);
 	}
+
+	// ---- the rules the jobs rest on ----
+	[Fact]
+	public void GuardRatingBandsAndAMissEndsTheCombo()
+	{
+		NewGame();
+		Battle.Battle battle = GameObject.Find("Battle").GetComponent<Battle.Battle>();
+		CommandGauge g = battle.gauge_guard;
+		Assert.True(Battle.Battle.startGuardGauge(1.6f, Play.Find("Goblin")));
+		Play.Frames(1);
+		foreach (var c in new[] { Tuple.Create(0.5f, "Perfect!!!", 1), Tuple.Create(0.59f, "Wonderful!", 2), Tuple.Create(0.69f, "Good!", 3),
+			Tuple.Create(0.27f, "Nice!", 4), Tuple.Create(0.8f, "Miss!", 0) })
+		{
+			g.img_gauge.rectTransform.sizeDelta = new Vector2(100 * c.Item1, 10);
+			battle.button_guard();
+			Assert.Equal(c.Item2, g.text_success.text);
+			Assert.Equal(c.Item3, Gd.getComboNum());
+		}
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ExpForTwoLevelsGivesTwoAndSpellsFollowElements()
+	{
+		NewGame();
+		P.cdata.setP(Para.EXP, GameData.getNextExp(1) + GameData.getNextExp(2) - 3);
+		P.lvup(1);	// a slime's 3
+		Assert.Equal(new[] { 3, 0, GameData.getNextExp(3) }, new[] { Para.LV, Para.EXP, Para.NEXTEXP }.Select(P.cdata.getP));
+
+		MapChara bat = Play.Find("Slime");
+		bat.init(3, MapChara.Type.ENEMY, 3, 1, null);	// a bat guards with green, weak to fire, strong against thunder
+		Game.PlayerData pd = Gd.sd.playerData;
+		pd.equip(new Game.Item(Gd.lib_i, 401));
+		int fire = P.calcMagicDamage(P, bat), power = P.cdata.getPower(MapChara.Type.PLAYER), guard = bat.cdata.getGuard(MapChara.Type.ENEMY);
+		pd.equip(new Game.Item(Gd.lib_i, 402));
+		Assert.Equal(new[] { power * 2 * 3 - guard, power * 3 / 2 - guard }, new[] { fire, P.calcMagicDamage(P, bat) });
+		Assert.Empty(Host.errors);
+	}
 }
