@@ -132,7 +132,7 @@ public static class Play
 		Frames(1);
 	}
 
-	// The scene's name, the buttons one can click, the camera, every active UI text and every active map character.
+	// The scene's name, the buttons one can click, the camera, the music, every active UI text and every active map character.
 	public static string Show()
 	{
 		StringWriter o = new StringWriter();
@@ -140,6 +140,9 @@ public static class Play
 		o.WriteLine("buttons: " + string.Join(" ", Active<Button>().Where(b => b.interactable).Select(b => b.name)));
 		Transform cam = Camera.main != null ? Camera.main.transform : null;
 		if (cam != null) o.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera at x {0:0.0} z {1:0.0}, facing {2:0} degrees", cam.position.x, cam.position.z, cam.rotation.eulerAngles.y));
+		GameObject gd = GameObject.Find("GameData");
+		AudioSource bgm = gd != null ? gd.GetComponent<AudioSource>() : null;	// MySound's first source plays the music
+		if (bgm != null && bgm.clip != null) o.WriteLine("music: " + bgm.clip.name + (bgm.isPlaying ? "" : " (stopped)"));
 		foreach (Text t in Active<Text>())
 			if (t.enabled && t.text != "") o.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
 		foreach (MapChara m in Active<MapChara>())
