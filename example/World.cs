@@ -393,7 +393,7 @@ public static class World
 		status.text_playTime = Text("text_playTime", ob.transform, 80, 40, 130, 20);
 		status.text_gold = Text("text_gold", ob.transform, 80, 15, 130, 20);
 		Button("button_end", ob.transform, 0, -100, 200, 30, status, "button_end");
-		Button("button_save", ob.transform, 0, -140, 200, 30, null, null);
+		Button("button_save", ob.transform, 0, -140, 200, 30, status, "button_save");
 		Button("button_title", ob.transform, 0, -180, 200, 30, title, "button_title");
 		return ob;
 	}

@@ -72,6 +72,12 @@ namespace Menu
 				Destroy (gameObject);
 		}
 
+		public void button_save ()
+		{
+				gd.seOK ();
+				new MyWork ().loadInstantiateRect ("Prefabs/Menu/SaveAndLoad", transform, Vector3.zero).GetComponent<SaveMenu> ().init (SaveMenu.Mode.SAVE);
+		}
+
 		void upPlayTimeShow ()
 		{
 				upPlayTimeShow_c += Time.deltaTime;
