@@ -45,7 +45,9 @@ public static class Play
 			case "tapat": TapAt(F(w[1]), F(w[2])); return "";
 			case "drag": Drag(F(w[1]), F(w[2])); return "";
 			case "show": return Show();
-			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, quit\n";
+			case "equip": GameData gd = GameObject.Find("GameData").GetComponent<GameData>();	// PlayerData's public call; nothing in the game makes it
+				gd.sd.playerData.equipAndReturnItemBox(new Game.Item(gd.lib_i, int.Parse(w[1]))); return "";
+			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, equip ITEMID, quit\n";
 		}
 	}
 
