@@ -222,8 +222,8 @@ namespace EventSys
             /// </summary>
             public bool isUnlock(Game.Item item)
             {
-                // Everything the player holds may be sold; lock rules apply only to buying.
-                if (mode == Mode.SELL)
+                // Everything the player holds may be sold; lock rules apply only to the shop's goods.
+                if (mode == Mode.SELL && System.Array.IndexOf(items_sell, item) < 0)
                 {
                     return true;
                 }
