@@ -463,6 +463,7 @@ public static class World
 		GameObject ob = Ui(name, null, Screen.width / 2, Screen.height / 2, Screen.width, Screen.height);
 		Canvas canvas = ob.AddComponent<Canvas>();
 		if (rays) ob.AddComponent<GraphicRaycaster>();
+		ob.AddComponent<UICanvasSetCamera>().canvas = canvas;	// its raycaster joins the list the OK dialog narrows
 		return canvas;
 	}
 }

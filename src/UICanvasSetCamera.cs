@@ -13,6 +13,7 @@ public class UICanvasSetCamera : MonoBehaviour
 	void Start ()
 	{
 		canvas.worldCamera = Camera.main;
+		addRaycaster (GetComponent<GraphicRaycaster> ());
 
 		gameObject.tag = "uicanvas";
 		if (landscape || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer) {			
@@ -32,17 +33,23 @@ public class UICanvasSetCamera : MonoBehaviour
 
 	void addRaycaster (GraphicRaycaster ray)
 	{
+		rays.Add (ray);
 	}
 
 	static void cleanRaycaster ()
 	{
+		rays.RemoveAll (r => r == null);
 	}
 
 	public static void only (Canvas can)
 	{
+		cleanRaycaster ();
+		foreach (GraphicRaycaster r in rays) r.enabled = r.gameObject == can.gameObject;
 	}
 
 	public static void onlyOff ()
 	{
+		cleanRaycaster ();
+		foreach (GraphicRaycaster r in rays) r.enabled = true;
 	}
 }
