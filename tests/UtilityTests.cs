@@ -317,6 +317,26 @@ public class UtilityTests : IDisposable
 	}
 
 	[Fact]
+	public void AnimatorChecksReadTheStateAndParameters()
+	{
+		Animator a = new GameObject("a").AddComponent<Animator>();
+		Host.SetAnimator(a, "Run", 0.5f, "jump");
+		Assert.False(w.isAnimatorEnd(a, "Run"));
+		Assert.True(w.isAnimatorStateFullPath(a, "Run"));
+		Assert.True(w.isAnimatorState(a, "Base Layer.Run"));
+		Assert.False(w.isAnimatorState(a, "Base Layer.Walk"));
+		Assert.True(w.isAnimatorPara(a, "jump"));
+		Assert.False(w.isAnimatorPara(a, "fall"));
+		Assert.Equal(-1, w.getAnimatorLoopNum(a, "Walk"));
+		Host.SetAnimator(a, "Run", 2.3f);
+		Assert.True(w.isAnimatorEnd(a, "Run"));
+		Assert.True(w.isAnimatorEndFullPath(a, "Base Layer.Run"));
+		Assert.False(w.isAnimatorEndFullPath(a, "Base Layer.Walk"));
+		Assert.Equal(2, w.getAnimatorLoopNum(a, "Run"));
+		Assert.False(w.isAnimatorPara(a, "jump"));
+	}
+
+	[Fact]
 	public void ButtonClicksCallTheirMethods()
 	{
 		Button b = Make<Button>("b", true);

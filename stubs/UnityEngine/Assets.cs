@@ -129,11 +129,13 @@ namespace UnityEngine
 		public string name { get; internal set; }
 	}
 
-	// No animation controller runs here: the state is empty and there are no parameters.
+	// No animation controller runs here: the state and parameters are what the host set (Host.SetAnimator).
 	public class Animator : Behaviour
 	{
-		public AnimatorControllerParameter[] parameters { get { return new AnimatorControllerParameter[0]; } }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		[NonSerialized] internal AnimatorStateInfo state;
+		[NonSerialized] internal AnimatorControllerParameter[] paras = new AnimatorControllerParameter[0];
+		public AnimatorControllerParameter[] parameters { get { return paras; } }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return state; }
 
 		// CRC-32 of the name, as Unity hashes state names.
 		public static int StringToHash(string name)

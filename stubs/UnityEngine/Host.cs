@@ -112,6 +112,13 @@ namespace UnityEngine
 			return true;
 		}
 
+		// What an animation controller would report: its state on the base layer and its parameters.
+		public static void SetAnimator(Animator animator, string state, float normalizedTime, params string[] parameters)
+		{
+			animator.state = new AnimatorStateInfo { shortNameHash = Animator.StringToHash(state), fullPathHash = Animator.StringToHash("Base Layer." + state), normalizedTime = normalizedTime };
+			animator.paras = Array.ConvertAll(parameters, p => new AnimatorControllerParameter { name = p });
+		}
+
 		public static Vector3 WorldToScreenPoint(Camera camera, Vector3 world) { return camera.WorldToScreen(world); }
 
 		// ---- the engine's own work ----
