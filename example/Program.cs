@@ -47,7 +47,8 @@ public static class Play
 			case "show": return Show();
 			case "equip": GameData gd = GameObject.Find("GameData").GetComponent<GameData>();	// PlayerData's public call; nothing in the game makes it
 				gd.sd.playerData.equipAndReturnItemBox(new Game.Item(gd.lib_i, int.Parse(w[1]))); return "";
-			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, equip ITEMID, quit\n";
+			case "dialog": GameObject.Find("GameData").GetComponent<GameData>().makeWindowOK(arg, arg); return "";	// GameData's public call; nothing in the game makes it
+			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, equip ITEMID, dialog TEXT, quit\n";
 		}
 	}
 
