@@ -77,6 +77,8 @@ public static class World
 		CameraCtr camCtr = rig.AddComponent<CameraCtr>();
 		camCtr.target_chara = player.transform;
 		camCtr.camera = cam.GetComponent<Camera>();
+		camCtr.camera_height_normal = false; camCtr.camera_height_high = true;	// the higher of its two views, wide enough
+		camCtr.camera.fieldOfView = 90;	// to see the characters around the player
 
 		Map.Map map = mapOb.AddComponent<Map.Map>();
 		map.ob_parent_jimen = Go("Jimen", mapOb.transform);

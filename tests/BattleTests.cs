@@ -69,9 +69,9 @@ public class BattleTests
 		Play.TapAt(26, -14);
 		Play.Wait(1);
 		Near(26, -14, P);
-		Vector3 under = Host.WorldToScreenPoint(Camera.main, new Vector3(25.2f, 0.05f, -12.2f));
-		Assert.True(Math.Abs(under.x - 50) < 40 && Math.Abs(under.y - 425) < 25);	// the status panel's place
-		Play.TapAt(25.2f, -12.2f);
+		Ray r = Camera.main.ScreenPointToRay(new Vector3(50, 425, 0));	// the status panel's place
+		Vector3 under = r.origin + r.direction * ((0.05f - r.origin.y) / r.direction.y);
+		Play.TapAt(under.x, under.z);
 		Play.Wait(1);
 		Near(26, -14, P);
 
