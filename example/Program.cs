@@ -140,7 +140,7 @@ public static class Play
 	{
 		StringWriter o = new StringWriter();
 		o.WriteLine("scene " + Host.sceneName);
-		o.WriteLine("buttons: " + string.Join(" ", Active<Button>().Where(b => b.interactable).Select(b => b.name)));
+		o.WriteLine("buttons: " + string.Join(" ", Active<Button>().Where(Host.Clickable).Select(b => b.name)));
 		Transform cam = Camera.main != null ? Camera.main.transform : null;
 		if (cam != null) o.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera at x {0:0.0} z {1:0.0}, facing {2:0} degrees", cam.position.x, cam.position.z, cam.rotation.eulerAngles.y));
 		GameObject gd = GameObject.Find("GameData");

@@ -106,10 +106,14 @@ namespace UnityEngine
 		// A click reaches a button only when it is active, interactable and its canvas takes rays.
 		public static bool Click(UI.Button button)
 		{
-			if (button == null || !button.gameObject.activeInHierarchy || !button.enabled || !button.interactable) return false;
-			if (!UI.GraphicRaycaster.TakesRays(button.transform)) return false;
+			if (!Clickable(button)) return false;
 			button.onClick.Invoke();
 			return true;
+		}
+
+		public static bool Clickable(UI.Button button)
+		{
+			return button != null && button.gameObject.activeInHierarchy && button.enabled && button.interactable && UI.GraphicRaycaster.TakesRays(button.transform);
 		}
 
 		// What an animation controller would report: its state on the base layer and its parameters.
@@ -329,7 +333,7 @@ namespace UnityEngine
 			if (src == null)
 			{
 				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				CopyFields(original, copy, null, true);
+				CopyFields(original, copy, null);
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
@@ -342,7 +346,7 @@ namespace UnityEngine
 			{
 				root = CloneTree(src, null, map);
 				foreach (KeyValuePair<Object, Object> p in map)
-					if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map, p.Key.GetType().Assembly == typeof(Object).Assembly);
+					if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 				root.name = src.name + "(Clone)";
 				root.transform.localPosition = src.transform.position;
 				root.transform.localRotation = src.transform.rotation;
@@ -378,7 +382,7 @@ namespace UnityEngine
 
 		// Unity copies the serialized fields: public (or [SerializeField]) ones of serializable types.
 		// The stand-in's own components copy all their fields but the [NonSerialized] ones.
-		static void CopyFields(object from, object to, Dictionary<Object, Object> map, bool engineType)
+		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
