@@ -54,11 +54,11 @@ public class BattleTests
 		Assert.Contains("  Golem ENEMY tile 20,24 ", Play.Show());
 		Assert.Contains("  Event1 NPC tile 27,15 ", Play.Show());
 
-		Map.Map.MAPTIPDEL_RANGE = 3;	// map 40 is smaller than the real range
-		Play.Frames(2);
-		Assert.False(Map.Map.isMapTipAri(0, 0));
-		Assert.True(Map.Map.isMapTipAri(17, 26));
-		Assert.True(GameObject.Find("Jimen").transform.childCount < 100);
+		Play.TapAt(20, -10); Play.Wait(6);
+		Play.TapAt(10, -4); Play.Wait(8);	// Event3's tile, 31,17, is over MAPTIPDEL_RANGE/2 away
+		Assert.DoesNotContain("Event3", Play.Show());
+		Assert.False(Map.Map.isMapTipAri(17, 31));
+		Assert.True(Map.Map.isMapTipAri(4, 10));
 		Assert.Empty(Host.errors);
 	}
 

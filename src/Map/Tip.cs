@@ -24,7 +24,7 @@ namespace Map
 
 		void Update()
 		{
-			if (Mathf.Abs(player.tipPosX - x) > Map.MAPTIPDEL_RANGE || Mathf.Abs(player.tipPosY - y) > Map.MAPTIPDEL_RANGE)
+			if (Mathf.Abs(player.tipPosX - x) > Map.MAPTIPDEL_RANGE / 2 || Mathf.Abs(player.tipPosY - y) > Map.MAPTIPDEL_RANGE / 2)
 			{
 				//地面と上は同じマスなのでどちらもマスを空ける　近づいたら作り直す
 				Map.offMapTipAri(x, y);
