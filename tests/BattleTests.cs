@@ -81,6 +81,9 @@ public class BattleTests
 		Play.Wait(1);
 		Near(26, -17, P);
 		Near(P.transform.position.x, P.transform.position.z, GameObject.Find("CameraCtr").transform, 0.01f);
+		Play.TapAt(26, -17.7f);
+		Play.Wait(1);
+		Assert.Contains("  Player PLAYER tile 26,18 ", Play.Show());	// rows round like columns
 		Assert.Empty(Host.errors);
 	}
 

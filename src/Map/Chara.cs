@@ -250,7 +250,7 @@ namespace Map
         {
             if (tra == null)
                 return;
-            tipPosX = (tra.localPosition.z * 100) % 100f >= 50 ? -(int)tra.localPosition.z - 1 : -(int)tra.localPosition.z;
+            tipPosX = (-tra.localPosition.z * 100) % 100f >= 50 ? -(int)tra.localPosition.z + 1 : -(int)tra.localPosition.z;
             tipPosY = (tra.localPosition.x * 100) % 100f >= 50 ? (int)tra.localPosition.x + 1 : (int)tra.localPosition.x;
             localPosX = tra.localPosition.x;
             localPosZ = tra.localPosition.z;
