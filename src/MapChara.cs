@@ -706,6 +706,7 @@ public class MapChara : MonoBehaviour {
 	private void bossStopInit(){
 		returnBgmFromBoss();
 		tra.localPosition = basePos;
+		enemyMove_walk_time = 0;
 		bossSceneChange(EnemyBossScene.WAIT);
 	}
 

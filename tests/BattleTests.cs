@@ -212,17 +212,23 @@ public class BattleTests
 		P.cdata.setP(Para.HPMAX, 999);
 		P.cdata.setP(Para.HP, 999);
 		Play.Drag(216, 0);
-		Play.TapAt(22, -21);
-		Play.Wait(1.2f);
-		Assert.False(Gd.GetComponent<AudioSource>().isPlaying);
-		Play.Wait(3);
-		Assert.Equal("sound/bgm/Game/boss", Bgm);
-		Play.TapAt(27, -27);
-		Play.Wait(7);
-		Assert.Equal(new Vector3(20, 0.5f, -24), golem.transform.position);
-		Assert.Equal("sound/bgm/Game/field", Bgm);
+		for (int i = 0; i < 2; i++)	// a wander under way at the return does not carry it off
+		{
+			if (i > 0) Play.Drag(216, 0);	// face north, then south again
+			Play.TapAt(22, -21);
+			Play.Wait(1.2f);
+			Assert.False(Gd.GetComponent<AudioSource>().isPlaying);
+			Play.Wait(3);
+			Assert.Equal("sound/bgm/Game/boss", Bgm);
+			if (i > 0) Play.Drag(216, 0);
+			Play.TapAt(30, -26);	// out of its sight: it wanders
+			Play.Wait(10);
+			Assert.Equal(new Vector3(20, 0.5f, -24), golem.transform.position);
+			Assert.Equal("sound/bgm/Game/field", Bgm);
+		}
 
 		golem.cdata.setP(Para.HP, 1);
+		P.cdata.setP(Para.POWER, 99);	// over its guard: no chance of a 0
 		P.GetComponent<MoveByPlayer>().playerAttack(golem);
 		Play.Frames(1);
 		Assert.True(golem == null);
