@@ -34,7 +34,7 @@ public class MoveByPlayer : MonoBehaviour
 		agent = gameObject.GetComponent<NavMeshAgent> ();
 		mapchara = gameObject.GetComponent<MapChara> ();
 		gauge.offButton ();
-		gauge.gaugeStart (mapchara.attack_time);
+		gauge.gaugeStart (mapchara.cdata.getAttackSpeed (mapchara.type));
 	}
 	
 	void Update ()
@@ -140,7 +140,7 @@ public class MoveByPlayer : MonoBehaviour
 		if (target == null)
 				return;
 		gd.s.se ("sound/se/Game/attack");
-		gauge.gaugeStart (mapchara.attack_time);
+		gauge.gaugeStart (mapchara.cdata.getAttackSpeed (mapchara.type));
 		mapchara.anime_frontStep (target.transform.position);
 		mapchara.particle_attack (target.transform.position);	
 		target.damage (mapchara,target,mapchara.calcDamage (mapchara, target));

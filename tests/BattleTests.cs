@@ -261,6 +261,13 @@ public class BattleTests
 		pd.equipAndReturnItemBox(item(402));
 		Assert.Equal(1, pd.getItemNum(401));
 		Assert.Equal(12, P.cdata.getMpMax(MapChara.Type.PLAYER));
+		P.recoverMp(100);
+		Play.Frames(1);
+		Assert.Contains("text_mp: MP12<size=20>/12<", Play.Show());
+		CommandGauge gauge = P.GetComponent<MoveByPlayer>().gauge;	// the sword's -0.1: 0.7 s
+		P.GetComponent<MoveByPlayer>().playerAttack(Play.Find("Slime"));
+		Play.Wait(0.35f);
+		Assert.Equal(0.5f, gauge.getPer(), 2);
 		Play.Frames(1);
 		Assert.Contains("text_magic_name: Thunder\n  text_magic_mp: MP4\n", Play.Show().Replace("\r", ""));
 		Assert.True(GameObject.Find("button_magic").GetComponent<Button>().interactable);

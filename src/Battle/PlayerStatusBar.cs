@@ -79,8 +79,8 @@ namespace Battle
 			// Shows the experience still needed; for example, NEXTEXP 120 and EXP 85 give
 			// "next:35".
 			setLvNext (player.cdata.getP (Chara.Para.NEXTEXP) - player.cdata.getP (Chara.Para.EXP));
-			setHp (player.cdata.getP (Chara.Para.HP), player.cdata.getP (Chara.Para.HPMAX));
-			setMp (player.cdata.getP (Chara.Para.MP), player.cdata.getP (Chara.Para.MPMAX));
+			setHp (player.cdata.getP (Chara.Para.HP), player.cdata.getHpMax (player.type));
+			setMp (player.cdata.getP (Chara.Para.MP), player.cdata.getMpMax (player.type));
 		}
 
 		//ダメージ被弾時
