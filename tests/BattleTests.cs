@@ -101,6 +101,7 @@ public class BattleTests
 		Play.Tap("Slime");
 		Play.Frames(2);
 		Assert.Equal(10, slime.cdata.getHp());
+		Assert.Contains("  text_name: Slime\n", Play.Show().Replace("\r", ""));
 		Assert.Contains("  text: 5\n", Play.Show().Replace("\r", ""));
 		for (int i = 0; i < 5 && slime != null; i++) { Play.Tap("Slime"); Run(0.9f); }
 		Assert.NotNull(P.transform.FindChild("Lvup(Clone)"));

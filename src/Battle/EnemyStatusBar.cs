@@ -109,7 +109,7 @@ namespace Battle
             // this == null is true once the object is destroyed, because of Unity's overloaded
             // equality.
             if (enemy == null || this == null) return;
-            setName(enemy.cdata.name);
+            setName(enemy.cdata.getName());
             setLv(enemy.cdata.getP(Map.Chara.Para.LV));
             setLvNext(enemy.cdata.getP(Map.Chara.Para.NEXTEXP));
             setHp(enemy.cdata.getP(Map.Chara.Para.HP), enemy.cdata.getP(Map.Chara.Para.HPMAX));
