@@ -151,6 +151,13 @@ public class EventTests
 			Next(0.5f);
 			Assert.Contains("text_select2: No, thanks\n", Play.Show().Replace("\r", ""));
 			Assert.True(Play.Click("button_select" + i)); Play.Wait(1);
+			if (i == 2)	// its part asks again after selectReset
+			{
+				Assert.Equal(said[i], Said());
+				Next(0.5f);
+				Assert.True(Play.Click("button_select0")); Play.Wait(1);
+				said[i] = "The inn is next to the shop.";
+			}
 			Assert.Equal(new List<string> { said[i], "Take care." }, Read());
 		}
 		Assert.Empty(Host.errors);

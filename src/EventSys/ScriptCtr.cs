@@ -556,7 +556,7 @@ namespace EventSys
 			}
 
 			// select飛ばし----------------
-			if (select_now && line.command.IndexOf("select") >= 0)
+			if (select_now && line.command.IndexOf("select") >= 0 && !line.command.Equals("selectReset"))
 			{
 				select_now = false;
 
