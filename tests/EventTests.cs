@@ -188,7 +188,7 @@ public class EventTests
 	{
 		ToVillage();
 		Talk("Event13");
-		Assert.Equal(new List<string> { "Nice to meet you.", "You have no herb.", "Bye." }, Read());
+		Assert.Equal(new List<string> { "Nice to meet you.", "Switch 2 is off.", "You have no herb.", "Bye." }, Read());
 		Gd.sd.playerData.addItem(1, 2);
 		Gd.addGold(50);
 		Battle.Battle.EnemyAliveFlag boss = new Battle.Battle.EnemyAliveFlag();
@@ -197,7 +197,7 @@ public class EventTests
 		Gd.sd.mapData[41].addInnNum();
 		for (int id = 1; id <= 23; id++) Gd.setREventOK(id);
 		Talk("Event13");
-		Assert.Equal(new List<string> { "You came again.", "You have two herbs or more.", "You have 50 gold or more.",
+		Assert.Equal(new List<string> { "You came again.", "Switch 2 is on.", "You have two herbs or more.", "You have 50 gold or more.",
 			"The boss here is beaten.", "You have stayed at an inn here.", "You saw almost every sexy event.", "Bye." }, Read());
 		Assert.Equal(2, Gd.sd.eventVariables[1]);
 		Assert.Empty(Host.errors);

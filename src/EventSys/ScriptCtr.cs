@@ -427,9 +427,9 @@ namespace EventSys
 				case 32: selectReset(); break;
 
 				//if-----------------------
-				case 33: ifSwitchOn(); break;
+				case 33: ifSwitchOn(line.getPInt(0)); break;
 
-				case 34: ifSwitchOff(); break;
+				case 34: ifSwitchOff(line.getPInt(0)); break;
 
 				case 35: //ifHaveItem(itemID, itemNum);
 				{
@@ -1063,12 +1063,16 @@ namespace EventSys
 		}
 
 		// if-----------------
-		void ifSwitchOn()
+		void ifSwitchOn(int switchID)
 		{
+			if (gd.sd.eventVariables[switchID] == 0)
+				skipIfEnd();
 		}
 
-		void ifSwitchOff()
+		void ifSwitchOff(int switchID)
 		{
+			if (gd.sd.eventVariables[switchID] != 0)
+				skipIfEnd();
 		}
 
 		void ifHaveItem(int[] x)//itemID itemNum
