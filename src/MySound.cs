@@ -61,12 +61,12 @@ public class MySound : MonoBehaviour {
 
 	public void setOff(bool offf)
 	{
-		soundOff = offf;
-
 		if(offf)
 		{
 			bgmPause();
 		}
+
+		soundOff = offf;
 
 	}
 

@@ -101,6 +101,9 @@ public class UtilityTests : IDisposable
 		s.setOn();
 		Assert.True(bgm.isPlaying);
 		Assert.Equal(new[] { "sound/bgm/town" }, Host.played);
+		s.setOff(true);
+		Assert.False(bgm.isPlaying);
+		s.setOn();
 		s.bgmStop();
 		s.bgmReplay();
 		Assert.False(bgm.isPlaying);
