@@ -15,7 +15,10 @@ public static class Program
 		Play.Start();
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit" && !Host.quit)
-			Console.Write(Play.Run(line));
+		{
+			try { Console.Write(Play.Run(line)); }
+			catch (Exception e) { Console.Error.WriteLine("[stand-in] " + e); }	// as Unity logs an exception in a UI call and goes on
+		}
 	}
 }
 
@@ -46,7 +49,9 @@ public static class Play
 			case "drag": Drag(F(w[1]), F(w[2])); return "";
 			case "show": return Show();
 			case "equip": GameData gd = GameObject.Find("GameData").GetComponent<GameData>();	// PlayerData's public call; nothing in the game makes it
-				gd.sd.playerData.equipAndReturnItemBox(new Game.Item(gd.lib_i, int.Parse(w[1]))); return "";
+				Game.Item item = new Game.Item(gd.lib_i, int.Parse(w[1]));
+				if (!Game.Item.isEquipItem(item)) return "not equipment: " + item.nameEn + "\n";
+				gd.sd.playerData.equipAndReturnItemBox(item); return "";
 			case "dialog": GameObject.Find("GameData").GetComponent<GameData>().makeWindowOK(arg, arg); return "";	// GameData's public call; nothing in the game makes it
 			default: return "commands: wait S, click NAME [N], tap NAME, tapat X Z, drag DX DY, show, equip ITEMID, dialog TEXT, quit\n";
 		}
@@ -152,8 +157,8 @@ public static class Play
 		{
 			if (m.cdata == null) continue;
 			o.WriteLine(string.Format("  {0} {1} tile {2},{3} HP {4}/{5} MP {6}/{7}", Label(m), m.type,
-				m.cdata.tipPosY, m.cdata.tipPosX, m.cdata.getHp(), m.cdata.getP(Map.Chara.Para.HPMAX),
-				m.cdata.getMp(), m.cdata.getP(Map.Chara.Para.MPMAX)));
+				m.cdata.tipPosY, m.cdata.tipPosX, m.cdata.getHp(), m.cdata.getHpMax(m.type),
+				m.cdata.getMp(), m.cdata.getMpMax(m.type)));
 		}
 		return o.ToString();
 	}

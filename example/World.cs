@@ -52,6 +52,7 @@ public static class World
 		Button("button_load", canvas.transform, 0, -100, 200, 30, ctr, "button_load");
 		Button("button_collection", canvas.transform, 0, -140, 200, 30, ctr, "button_collection");
 		Go("EventSystem", null, typeof(EventSystem));
+		Canvas("BannerCanvas", true);
 	}
 
 	// ---- Game ----
