@@ -2,7 +2,7 @@
 // is noted in Host.drawn for the frame, so that what was drawn can be read.
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, Repaint = 7, Layout = 8 }
+	public enum EventType { Repaint = 7 }
 
 	public class Event
 	{

@@ -43,12 +43,11 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 		internal override Bounds WorldBounds()
 		{
 			Vector3 s = transform.lossyScale;
-			return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
+			return new Bounds(transform.position, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
 		}
 	}
 
@@ -56,14 +55,13 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
 		public float height = 2f;
 		[NonSerialized] readonly HashSet<Collider> touching = new HashSet<Collider>();
 
 		internal override Bounds WorldBounds()
 		{
-			return new Bounds(transform.TransformPoint(center), new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2));
+			return new Bounds(transform.position, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2));
 		}
 
 		// Moves the transform; coming to overlap a trigger sends OnTriggerEnter to both objects.
@@ -97,7 +95,7 @@ namespace UnityEngine
 	{
 		public Vector3 origin { get; private set; }
 		public Vector3 direction { get; private set; }
-		public Ray(Vector3 origin, Vector3 direction) : this() { this.origin = origin; this.direction = direction.normalized; }
+		internal Ray(Vector3 origin, Vector3 direction) : this() { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public struct RaycastHit

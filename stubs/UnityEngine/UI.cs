@@ -127,9 +127,8 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		string content = "";
-		public int fontSize = 14;
 		public virtual string text { get { return content; } set { content = value ?? ""; } }
-		public virtual float preferredHeight { get { return content.Split('\n').Length * fontSize * 1.2f; } }
+		public virtual float preferredHeight { get { return content.Split('\n').Length * 14 * 1.2f; } }	// lines of a 14-point font
 	}
 
 	public class Image : Graphic
