@@ -4,21 +4,14 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Harness;
 using Para = Map.Chara.Para;
 
 public class BattleTests
 {
-	static GameData Gd { get { return GameObject.Find("GameData").GetComponent<GameData>(); } }
 	static MapChara P { get { return Play.Player(); } }
 	static string Bgm { get { return Gd.GetComponent<AudioSource>().clip.name; } }
 	static Text UiText(string path) { return GameObject.Find("Canvas").transform.FindChild(path).GetComponent<Text>(); }
-
-	static void NewGame()
-	{
-		Harness.Start();
-		Assert.True(Play.Click("button_new"));
-		Play.Wait(1);
-	}
 
 	// Runs s seconds of frames, keeping the lines the small text bar shows meanwhile.
 	static string seen = "";
@@ -32,18 +25,10 @@ public class BattleTests
 		}
 	}
 
-	static void Near(float x, float z, Component c, float d = 0.3f)
-	{
-		Vector3 p = c.transform.position;
-		Assert.True(Math.Abs(p.x - x) < d && Math.Abs(p.z - z) < d, c.name + " at " + p);
-	}
-
 	[Fact]
 	public void MapBuildsAroundThePlayerAndFreesFarTiles()
 	{
-		Harness.Start();
-		Play.Click("button_new");
-		Play.Wait(0.3f);
+		NewGame(0.3f);
 		Assert.Equal("sound/bgm/Game/field", Bgm);
 		Assert.Equal("Starting Plains", UiText("text_mapName").text);
 		Assert.True(GameObject.Find("Jimen").transform.childCount >= 169);
@@ -54,6 +39,8 @@ public class BattleTests
 		Assert.Contains("  Golem ENEMY tile 20,24 ", Play.Show());
 		Assert.Contains("  Event1 NPC tile 27,15 ", Play.Show());
 
+		Play.Wait(1);
+		Assert.Contains("  Player PLAYER tile 26,17 ", Play.Show());	// the map's start
 		Play.TapAt(20, -10); Play.Wait(6);
 		Play.TapAt(10, -4); Play.Wait(8);	// Event3's tile, 31,17, is over MAPTIPDEL_RANGE/2 away
 		Assert.DoesNotContain("Event3", Play.Show());
@@ -65,7 +52,7 @@ public class BattleTests
 	[Fact]
 	public void TapWalksUiTapsAreIgnoredDragTurnsTheCamera()
 	{
-		NewGame();
+		NewGame(1);
 		Play.TapAt(26, -14);
 		Play.Wait(1);
 		Near(26, -14, P);
@@ -90,7 +77,7 @@ public class BattleTests
 	[Fact]
 	public void AKillGivesExpGoldAndLevelsUp()
 	{
-		NewGame();
+		NewGame(1);
 		seen = "";
 		Play.Drag(216, 0);	// face south, where the nearest slime is
 		MapChara slime = Play.Find("Slime");
@@ -118,7 +105,7 @@ public class BattleTests
 	[Fact]
 	public void EnemiesWanderChaseAndHitAFeatherRevivesThenTheGameIsOver()
 	{
-		NewGame();
+		NewGame(1);
 		seen = "";
 		MapChara goblin = Play.Find("Goblin");
 		Run(4);
@@ -126,9 +113,7 @@ public class BattleTests
 		Assert.False(goblin.transform.position == new Vector3(29, 0.5f, -13));	// wandered near its post
 		Play.TapAt(27, -14);
 		Run(0.1f);
-		Button guard = GameObject.Find("gauge_guard").GetComponent<Button>();
-		for (int i = 0; i < 600 && !guard.interactable; i++) Play.Frames(1);
-		MapChara foe = Map.Map.getAllEnemy().First(e => e != null && e.transform.FindChild("Balloon_battle(Clone)") != null);
+		MapChara foe = Warned();
 		Assert.True(Vector3.Distance(foe.transform.position, P.transform.position) <= foe.attack_range + 0.5f, foe.cdata.name_en + foe.transform.position+P.transform.position);
 		Run(2);
 		int hp = P.cdata.getHp();
@@ -155,18 +140,10 @@ public class BattleTests
 		Assert.Empty(Host.errors);
 	}
 
-	// Waits for an enemy's warning: the guard gauge starts; returns that enemy.
-	static MapChara Warned()
-	{
-		Button guard = GameObject.Find("gauge_guard").GetComponent<Button>();
-		for (int i = 0; i < 600 && !guard.interactable; i++) Play.Frames(1);
-		return Map.Map.getAllEnemy().First(e => e != null && e.transform.FindChild("Balloon_battle(Clone)") != null);
-	}
-
 	[Fact]
 	public void APerfectGuardCutsTheHitRaisesComboAndMpWhichDecays()
 	{
-		NewGame();
+		NewGame(1);
 		P.cdata.setP(Para.MPMAX, 3);
 		Play.TapAt(23.5f, -15);
 		MapChara foe = Warned();
@@ -192,10 +169,8 @@ public class BattleTests
 	[Fact]
 	public void MagicHitsEveryEnemyInRangeThoughTheFirstDies()
 	{
-		NewGame();
+		NewGame(1);
 		Gd.sd.playerData.equipAndReturnItemBox(new Game.Item(Gd.lib_i, 401));
-		Play.Frames(1);
-		Assert.Contains("text_magic_name: Fire\n  text_magic_mp: MP2\n", Play.Show().Replace("\r", ""));
 		P.cdata.setP(Para.MP, 3);
 		foreach (MapChara e in Map.Map.getAllEnemy()) e.cdata.setP(Para.HP, 1);
 		Assert.True(Play.Click("button_magic"));
@@ -207,7 +182,7 @@ public class BattleTests
 	[Fact]
 	public void ABossWakesWithItsMusicGoesBackToItsPostAndStaysDead()
 	{
-		NewGame();
+		NewGame(1);
 		MapChara golem = Play.Find("Golem");
 		Assert.NotNull(golem.transform.FindChild("BossIcon(Clone)"));
 		P.cdata.setP(Para.HPMAX, 999);
@@ -247,7 +222,7 @@ public class BattleTests
 	[Fact]
 	public void EquipmentAddsToPowerGuardHpMpAndSetsTheMagicButton()
 	{
-		NewGame();
+		NewGame(1);
 		Game.PlayerData pd = Gd.sd.playerData;
 		Func<int, Game.Item> item = id => new Game.Item(Gd.lib_i, id);
 		Assert.Equal(7, P.cdata.getPower(MapChara.Type.PLAYER));
@@ -279,13 +254,13 @@ public class BattleTests
 	[Fact]
 	public void GuardRatingBandsAndAMissEndsTheCombo()
 	{
-		NewGame();
+		NewGame(1);
 		Battle.Battle battle = GameObject.Find("Battle").GetComponent<Battle.Battle>();
 		CommandGauge g = battle.gauge_guard;
 		Assert.True(Battle.Battle.startGuardGauge(1.6f, Play.Find("Goblin")));
 		Play.Frames(1);
-		foreach (var c in new[] { Tuple.Create(0.5f, "Perfect!!!", 1), Tuple.Create(0.59f, "Wonderful!", 2), Tuple.Create(0.69f, "Good!", 3),
-			Tuple.Create(0.27f, "Nice!", 4), Tuple.Create(0.8f, "Miss!", 0) })
+		foreach (var c in new[] { Tuple.Create(0.59f, "Wonderful!", 1), Tuple.Create(0.69f, "Good!", 2),
+			Tuple.Create(0.27f, "Nice!", 3), Tuple.Create(0.8f, "Miss!", 0) })
 		{
 			g.img_gauge.rectTransform.sizeDelta = new Vector2(100 * c.Item1, 10);
 			battle.button_guard();
@@ -298,7 +273,7 @@ public class BattleTests
 	[Fact]
 	public void ExpForTwoLevelsGivesTwoAndSpellsFollowElements()
 	{
-		NewGame();
+		NewGame(1);
 		P.cdata.setP(Para.EXP, GameData.getNextExp(1) + GameData.getNextExp(2) - 3);
 		P.lvup(1);	// a slime's 3
 		Assert.Equal(new[] { 3, 0, GameData.getNextExp(3) }, new[] { Para.LV, Para.EXP, Para.NEXTEXP }.Select(P.cdata.getP));

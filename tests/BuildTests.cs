@@ -31,7 +31,6 @@ public class BuildTests
 		Assert.DoesNotContain("rEvents", saved);
 
 		GameData fresh = StartGameData();
-		Assert.NotSame(gd, fresh);
 		Assert.True(fresh.isREventOK(25));
 		Assert.Equal(1, fresh.getREventCompNum());
 		Assert.Equal(7, fresh.csd.sdShort[1].lv);

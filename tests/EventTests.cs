@@ -4,39 +4,13 @@ using System.Linq;
 using UnityEngine;
 using EventSys;
 using Xunit;
+using static Harness;
 
 // Events (issue 5, items 1-3 and 6), played like the example: the maps' events start their scripts,
 // each group of script commands runs from the scripts of the data (map 41's events 10-19), the
 // screen blinks and shakes, the touch events change the map.
 public class EventTests
 {
-	static ScriptCtr Sc { get { return GameObject.Find("ScriptCtr").GetComponent<ScriptCtr>(); } }
-	static GameData Gd { get { return GameObject.Find("GameData").GetComponent<GameData>(); } }
-
-	// The text window's text, "" while it is closed.
-	static string Said()
-	{
-		TextSys ts = Sc.scriptCtrData.textSys;
-		return ts.text.gameObject.activeInHierarchy ? ts.text.text : "";
-	}
-
-	static void Next(float wait = 1) { Assert.True(Play.Click("button_tap")); Play.Wait(wait); }
-
-	// Frames until the condition holds (at most s seconds).
-	static bool Until(Func<bool> c, float s = 5)
-	{
-		for (int i = 0; i < s * 60 && !c(); i++) Play.Frames(1);
-		return c();
-	}
-
-	// A new game; no rare event seen yet (the system save may hold some from other tests).
-	static void NewGame()
-	{
-		Harness.Start();
-		Array.Clear(Gd.csd.rEvents, 0, Gd.csd.rEvents.Length);
-		Assert.True(Play.Click("button_new")); Play.Wait(5);
-	}
-
 	// A new game, then into the touch event of map 40 (script 102): map 41, tile 6,9.
 	static void ToVillage()
 	{
@@ -44,14 +18,6 @@ public class EventTests
 		Play.TapAt(31, -17); Play.Wait(1);
 		Next(3);
 		Assert.Equal(41, Map.Map.mapID);
-	}
-
-	// The first tap walks up to the event, the second starts its script.
-	static void Talk(string name)
-	{
-		Assert.True(Play.Tap(name)); Play.Wait(1);
-		Assert.True(Play.Tap(name)); Play.Wait(1.5f);
-		Assert.False(Sc.isEnd());
 	}
 
 	// What the window says, page by page, to the script's end.

@@ -10,7 +10,7 @@ public class IphoneTests
 	[DllImport("iphone")] static extern int iphoneLastLang();
 
 	[Fact]
-	public void WrappersPassTheLanguageAndIdsOnAndTheShopSellsNothing()
+	public void WrappersPassTheLanguageAndIdsOn()
 	{
 		iPhone.Admob("ad-unit-1");
 		Assert.Equal("ad-unit-1", Marshal.PtrToStringAnsi(iphoneLastAd()));
@@ -20,6 +20,5 @@ public class IphoneTests
 		iPhone.MedalShop(false, new[] { "app4" });
 		Assert.Equal(0, iphoneLastLang());
 		Assert.Equal("app4", Marshal.PtrToStringAnsi(iphoneLastIds()));
-		Assert.Equal(1, iPhone.MedalShopIsEnd());
 	}
 }

@@ -3,35 +3,22 @@ using UnityEngine;
 using UnityEngine.UI;
 using EventSys;
 using Xunit;
+using static Harness;
 
 // Shop, inn, menu, save slots, the OK dialog and the info window (issue 5, items 4, 5, 7-10), played
 // like the example: map 40's shop (event 20, script 201) and inn (event 21, script 202) by the start.
 public class ShopMenuSaveTests
 {
-	static GameData Gd { get { return GameObject.Find("GameData").GetComponent<GameData>(); } }
-	static ScriptCtr Sc { get { return GameObject.Find("ScriptCtr").GetComponent<ScriptCtr>(); } }
 	static Game.PlayerData Pd { get { return Gd.sd.playerData; } }
 	static string Shown() { return Play.Show().Replace("\r", ""); }
-	static string Said() { Text t = Sc.scriptCtrData.textSys.text; return t.gameObject.activeInHierarchy ? t.text : ""; }
-	static bool Until(System.Func<bool> c) { for (int i = 0; i < 180 && !c(); i++) Play.Frames(1); return c(); }
 	static bool Picker() { return GameObject.Find("NumSelect") != null; }
 
 	static void C(params string[] names) { foreach (string n in names) Assert.True(Play.Click(n), n); }
-	static void Next(float wait = 1) { C("button_tap"); Play.Wait(wait); }
 
 	static void NewGame(int gold)
 	{
-		Harness.Start();
-		C("button_new"); Play.Wait(5);
+		Harness.NewGame();
 		Gd.addGold(gold);
-	}
-
-	// The first tap walks up to the event, the second starts its script.
-	static void Talk(string name)
-	{
-		Assert.True(Play.Tap(name)); Play.Wait(1);
-		Assert.True(Play.Tap(name)); Play.Wait(1.5f);
-		Assert.False(Sc.isEnd());
 	}
 
 	// Into the shop's buy or sell list.

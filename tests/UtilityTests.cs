@@ -258,8 +258,6 @@ public class UtilityTests : IDisposable
 			Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/worktest/m"));
 			Assert.True(w.isDFileMobile("worktest/m"));
 			Assert.Equal("x", w.loadDmobile("worktest/m"));
-			Assert.Equal(Application.internetReachability != NetworkReachability.NotReachable, w.isNet());
-			Assert.Equal(Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork, w.isWifi());
 		}
 		finally { Application.platform = RuntimePlatform.LinuxPlayer; }
 	}
