@@ -95,7 +95,7 @@ public class MyDraw : MonoBehaviour {
     makeAlpha(a);
     Graphics.DrawTexture(
         new Rect(x * moW, y * moH + baseY,
-          img.width * moW, img.height * moH), img,
+          ow * moW, oh * moH), img,
         new Rect(ox / img.width, oy / img.height,
       ow / img.width, oh / img.height), 0, 0, 0, 0, m);
   }

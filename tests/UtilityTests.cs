@@ -41,12 +41,13 @@ public class UtilityTests : IDisposable
 			d.drawScaled(tex, 0, 0, 100, 50);
 			d.drawScaledC(tex, 100, 100, 0.5f);
 			d.drawCopy(tex, 0, 0, 8, 4, 8, 4);
+			d.drawCopy(tex, 0, 0, 8, 4, 8, 4, 0.5f);
 			d.setColorRect(255, 0, 0);
 			d.fillRectRound(0, 0, 10, 10);
 			d.label("hi", 5, 5);
 			Assert.Equal(new[] {
 				"Texture (20, 40, 64, 32) t", "Texture (20, 40, 64, 32) t _TintColor=1,1,1,0.5", "Texture (0, 0, 200, 100) t",
-				"Texture (184, 192, 32, 16) t", "Texture (0, 0, 16, 8) t from (0.25, 0.5, 0.25, 0.25)",
+				"Texture (184, 192, 32, 16) t", "Texture (0, 0, 16, 8) t from (0.25, 0.5, 0.25, 0.25)", "Texture (0, 0, 16, 8) t from (0.25, 0.25, 0.25, 0.25) _TintColor=1,1,1,0.5",
 				"DrawTexture (2, 0, 16, 2) ", "DrawTexture (0, 2, 20, 16) ", "DrawTexture (2, 18, 16, 2) ", "Label (10, 10, 0, 0) hi" }, Host.drawn);
 			Func<int, string> digit = n => " from " + new Rect(3 * n / 32f, 0, 3 / 32f, 1);   // a 32-pixel strip of ten
 			Host.drawn.Clear();
