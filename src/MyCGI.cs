@@ -65,7 +65,7 @@ public class MyCGI {
       w.www(URL + "user.cgi", postData);
       userCheckOld_s++;
     } else if (userCheckOld_s == 1) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         string[] s = w.split2(w.wwwGetText(), MyCGI.sep);
         if (s[0].Equals("true")) {
           userID = int.Parse(s[1]); name = s[2];
@@ -100,7 +100,7 @@ public class MyCGI {
         if (english) userNew_coment = "Loading...";
       }
     } else if (userNew_s == 2) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         string[] s = w.split2(w.wwwGetText(), MyCGI.sep);
         if (s[0].Equals("true")) {
           userID = int.Parse(s[1]); name = userNew_name;
@@ -212,7 +212,7 @@ public class MyCGI {
       w.www(URL + "user.cgi", postData);
       login_s = 4;
     } else if (login_s == 4) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         string[] s = w.split2(w.wwwGetText(), MyCGI.sep);
         if (s[0].Equals("true")) {
           Debug.Log("ログイン完了"); loginok = true; login_s = 999;
@@ -253,7 +253,7 @@ public class MyCGI {
       rankingAdd_s++;
       rankingAdd_result = false;
     } else if (rankingAdd_s == 1) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         string[] s = w.split2(w.wwwGetText(), MyCGI.sep);
         if (s[0].Equals("true")) {
           rankingAdd_result = true;
@@ -278,7 +278,7 @@ public class MyCGI {
       w.www(URL + "ranking.cgi", postData);
       rankingList_s++;
     } else if (rankingList_s == 1) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         rankingList_rank = -1;
         rankingList_list = string.Empty;
         rankingList_score = -1;
@@ -326,7 +326,7 @@ public class MyCGI {
       w.www(URL + "ranking.cgi", postData);
       rankingRank_s++;
     } else if (rankingRank_s == 1) {
-      if (w.wwwIsEnd()) {
+      if (w.wwwIsEnd() && !w.wwwIsError()) {
         rankingRank_rank = -1; rankingRank_num = -1;
         string[] s = w.split2(w.wwwGetText(), MyCGI.sep);
         if (s[0].Equals("false")) {

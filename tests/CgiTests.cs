@@ -56,6 +56,14 @@ public class CgiTests
 		}
 		using (GameServer other = new GameServer())
 			Assert.False(Login(other).isLogin());	// the saved user is not on this server
+
+		PlayerPrefs.DeleteKey("ogononigiri");
+		int closed;
+		using (GameServer gone = new GameServer()) closed = gone.port;
+		Host.urlHosts["game-server.example"] = "127.0.0.1:" + closed;	// nothing listens there now
+		MyCGI down = new MyCGI(new MyTouch(), false, "1.0");
+		Assert.Equal(MyCGI.END, Run(down.login));	// the check's error ends the login
+		Assert.False(down.isLogin());
 	}
 
 	[Fact]
