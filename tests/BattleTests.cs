@@ -35,7 +35,7 @@ public class BattleTests
 		Assert.DoesNotContain("ENEMY", Play.Show());
 		Play.Wait(0.3f);	// 0.5 s after their tiles: the encounter points' enemies
 		Assert.Contains("  Slime ENEMY tile 23,14 ", Play.Show());
-		Assert.Contains("  Goblin ENEMY tile 29,13 ", Play.Show());
+		Assert.Contains("  Goblin ENEMY tile 27,13 ", Play.Show());
 		Assert.Contains("  Golem ENEMY tile 20,24 ", Play.Show());
 		Assert.Contains("  Event1 NPC tile 27,15 ", Play.Show());
 
@@ -109,8 +109,8 @@ public class BattleTests
 		seen = "";
 		MapChara goblin = Play.Find("Goblin");
 		Run(4);
-		Near(29, -13, goblin, 3.01f);
-		Assert.False(goblin.transform.position == new Vector3(29, 0.5f, -13));	// wandered near its post
+		Near(27, -13, goblin, 3.01f);
+		Assert.False(goblin.transform.position == new Vector3(27, 0.5f, -13));	// wandered near its post
 		Play.TapAt(27, -14);
 		Run(0.1f);
 		MapChara foe = Warned();
@@ -215,7 +215,7 @@ public class BattleTests
 		Play.Wait(2);
 		Assert.DoesNotContain("Golem", Play.Show());
 		Assert.False(map.appearEnemy(24, 20));
-		Assert.True(map.appearEnemy(13, 29));
+		Assert.True(map.appearEnemy(13, 27));
 		Assert.Empty(Host.errors);
 	}
 
