@@ -37,6 +37,9 @@ public class MySpriteNum : MonoBehaviour {
 
 	public void setNum(int xx)
 	{
+		if (xx < 0) {
+			xx = 0;
+		}
 		string s = string.Empty+xx;
 
 		if(zero)

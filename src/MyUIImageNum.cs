@@ -68,7 +68,7 @@ public class MyUIImageNum : MonoBehaviour {
 		zero = zeroo;
 		rightAlignment = rightt;
 
-		if(spritename == null)
+		if(spritename != null)
 		{
 			sprites = Resources.LoadAll<Sprite>(numSpriteName);
 		}

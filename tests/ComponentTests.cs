@@ -250,7 +250,7 @@ public class ComponentTests : IDisposable
 		Image bar = Make<Image>("gauge", true);
 		Gauge gauge = bar.gameObject.AddComponent<Gauge>();
 		MyUIImageNum num = Make<MyUIImageNum>("num", true);
-		num.sprites = sprites;
+		num.numSpriteName = "img/num7x11";
 		num.digit = 3;
 		num.rightAlignment = true;
 		num.gauge = gauge;
