@@ -59,6 +59,10 @@ public class MyAlert
             
             height = text.GetLength(0) * 12 + 6 + 40 + 6 + 3;
         }
+        else
+        {
+            height = text.GetLength(0) * 12 + 6 + 12 + 6 + 3;
+        }
         on = true;
 
         scene = 0;
@@ -350,6 +354,7 @@ public class MyAlertInfo
         ai.ok = ok;
         ai.end = end;
         ai.num = num;
+        ai.num_keta = num_keta;
         return ai;
     }
 }

@@ -10,6 +10,7 @@ public class MyDraw : MonoBehaviour {
   private Material m; //透明度用
 
   private Color fillRectColor;
+  private Texture2D texBack; //塗り用　使い回す
 
   private MyWork w = new MyWork();
 
@@ -96,7 +97,7 @@ public class MyDraw : MonoBehaviour {
     Graphics.DrawTexture(
         new Rect(x * moW, y * moH + baseY,
           ow * moW, oh * moH), img,
-        new Rect(ox / img.width, oy / img.height,
+        new Rect(ox / img.width, (img.height - oy - oh) / img.height,
       ow / img.width, oh / img.height), 0, 0, 0, 0, m);
   }
 
@@ -105,7 +106,7 @@ public class MyDraw : MonoBehaviour {
     Graphics.DrawTexture(
         new Rect(x * moW, y * moH + baseY,
           w * moW, h * moH), img,
-        new Rect(ox / img.width, oy / img.height,
+        new Rect(ox / img.width, (img.height - oy - oh) / img.height,
       ow / img.width, oh / img.height), 0, 0, 0, 0);
   }
 
@@ -116,7 +117,7 @@ public class MyDraw : MonoBehaviour {
     Graphics.DrawTexture(
         new Rect(x * moW, y * moH + baseY,
           w * moW, h * moH), img,
-        new Rect(ox / img.width, oy / img.height,
+        new Rect(ox / img.width, (img.height - oy - oh) / img.height,
       ow / img.width, oh / img.height), 0, 0, 0, 0, m);
   }
 
@@ -133,7 +134,7 @@ public class MyDraw : MonoBehaviour {
 
   //2つあるのはサイズ反映が違う
   public void fillRect(float x, float y, float w, float h) {
-    Texture2D texBack = new Texture2D(1, 1);
+    if (texBack == null) texBack = new Texture2D(1, 1);
     texBack.SetPixel(0, 0, fillRectColor);
     texBack.Apply();
 
@@ -142,7 +143,7 @@ public class MyDraw : MonoBehaviour {
   }
 
   public void fillRect2(float x, float y, float w, float h) {
-    Texture2D texBack = new Texture2D(1, 1);
+    if (texBack == null) texBack = new Texture2D(1, 1);
     texBack.SetPixel(0, 0, fillRectColor);
     texBack.Apply();
 

@@ -8,6 +8,7 @@ public class MyHash {
   //===================================================
 
   public void set(string name, string dd) {
+    data.RemoveAll(x => x[0].Equals(name));  //同じ名前は上書き
     string[] s = {name, dd};
     data.Add(s);
   }
@@ -39,6 +40,7 @@ public class MyHash {
       }
     }
     string[] s = {name, save};
+    data.RemoveAll(x => x[0].Equals(name));  //同じ名前は上書き
     data.Add(s);
   }
 
@@ -79,6 +81,7 @@ public class MyHash {
 
   public bool[] getBA(string name) {
     string data = getS(name);
+    if (data == null) return null;
     ArrayList ar = new ArrayList();
     for (int i = 0; i < data.Length; i++) {
       int x = int.Parse(data.Substring(i, 1));

@@ -209,7 +209,7 @@ public class MyTouch
 		Vector2 p = Input.mousePosition;
 
 		// 左上原点に合わせる
-		p.y = screenH - p.y;
+		p.y = Screen.height - p.y;
 		
 		return p;
 	}

@@ -465,7 +465,7 @@ public class MyWork : MonoBehaviour
 	public string calcSecondToStr(float time)
 	{
 		int[] ss = calcSecond(time);
-		return ss[0]+":"+ss[1]+":"+ss[2]+"."+ss[3];
+		return ss[0]+":"+ss[1]+":"+ss[2]+"."+ss[3].ToString("00");
 	}
 
 	//時間を計算し分と秒とミリで返す、1時間以上は99:59.99を返す
@@ -477,7 +477,7 @@ public class MyWork : MonoBehaviour
 			ss[2] = 59;
 			ss[3] = 99;
 		}
-		return ss[1]+":"+ss[2]+"."+ss[3];
+		return ss[1]+":"+ss[2]+"."+ss[3].ToString("00");
 	}
 
 	//数値ソート
@@ -672,18 +672,18 @@ public class MyWork : MonoBehaviour
 	}
 
 	//Animatorが指定したアニメーションが再生中か
-	public bool isAnimatorStateFullPath(Animator animator,string stateName)
+	public bool isAnimatorStateFullPath(Animator animator,string stateNameFull)
 	{
-		if (animator.GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash(stateName)){
+		if (animator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash(stateNameFull)){
 			return true;
 		}
 		return false;
 	}
 
 	//Animatorが指定したアニメーションが再生中か
-	public bool isAnimatorState(Animator animator,string stateNameFull)
+	public bool isAnimatorState(Animator animator,string stateName)
 	{		
-		if (animator.GetCurrentAnimatorStateInfo(0).fullPathHash == Animator.StringToHash(stateNameFull)){
+		if (animator.GetCurrentAnimatorStateInfo(0).shortNameHash == Animator.StringToHash(stateName)){
 			return true;
 		}
 		return false;
@@ -770,6 +770,7 @@ public class MyWork : MonoBehaviour
 		string[,] data = new string[500,100];
 		int gi=0;
 		int gii=0;
+		int giiMax=0;	//一番列の多い行に合わせる
 		for(int i=0;i<sp2.GetLength(0);i++){
 			if(sp2[i].IndexOf("//") >= 0 || sp2[i].Length < 5)continue;
 			
@@ -779,10 +780,11 @@ public class MyWork : MonoBehaviour
 			for(;gii<sp.GetLength(0);gii++){
 				data[gi,gii] = sp[gii];
 			}
+			if(gii > giiMax) giiMax = gii;
 			gi++;
 		}
 		
-		string[,] data2 = new string[gi,gii];
+		string[,] data2 = new string[gi,giiMax];
 		
 		gi=0;
 		for(;gi<data2.GetLength(0);gi++){
@@ -806,8 +808,9 @@ public class MyWork : MonoBehaviour
 		               ,FileAccess.Read
 		               );
 		BinaryReader br = new BinaryReader(fs);
-		string result = br.ReadString();
-		fs.Close();
+		string result;
+		try { result = br.ReadString(); }
+		finally { fs.Close(); }
 
 		return result;
 	}
@@ -1149,9 +1152,10 @@ public class MyWork : MonoBehaviour
 		MemoryStream msDecrypt = new MemoryStream(encrypted);
 		CryptoStream csDecrypt = new CryptoStream(msDecrypt,decryptor,CryptoStreamMode.Read);
 		
-		csDecrypt.Read(fromEncrypt, 0, fromEncrypt.Length);
+		int len = 0, n;
+		while ((n = csDecrypt.Read(fromEncrypt, len, fromEncrypt.Length - len)) > 0) len += n;
 		
-		return System.Text.Encoding.UTF8.GetString(fromEncrypt);
+		return System.Text.Encoding.UTF8.GetString(fromEncrypt, 0, len).TrimEnd('\0');	//ゼロ埋めの分は除く
 	}
 
 	//ブラウザを開く
@@ -1198,7 +1202,7 @@ public class MyWork : MonoBehaviour
 		{
 			if (ni.OperationalStatus ==OperationalStatus.Up)
 			{
-				if (ni.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Tunnel)
+				if (ni.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback && ni.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Tunnel)
 				{
 					return true;
 				}
@@ -1455,7 +1459,7 @@ public class MyWork : MonoBehaviour
 		
 		public static bool operator != (TilePos p, TilePos p2)
 		{
-			if(((object)p)==null || ((object)p2)==null)return false;
+			if(((object)p)==null || ((object)p2)==null)return ((object)p) != ((object)p2);
 			
 			if (p.x != p2.x || p.y != p2.y){
 				return true;

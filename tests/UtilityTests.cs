@@ -42,12 +42,14 @@ public class UtilityTests : IDisposable
 			d.drawScaledC(tex, 100, 100, 0.5f);
 			d.drawCopy(tex, 0, 0, 8, 4, 8, 4);
 			d.drawCopy(tex, 0, 0, 8, 4, 8, 4, 0.5f);
+			d.drawCopyScaled(tex, 0, 0, 16, 16, 8, 0, 8, 4);
 			d.setColorRect(255, 0, 0);
 			d.fillRectRound(0, 0, 10, 10);
 			d.label("hi", 5, 5);
 			Assert.Equal(new[] {
 				"Texture (20, 40, 64, 32) t", "Texture (20, 40, 64, 32) t _TintColor=1,1,1,0.5", "Texture (0, 0, 200, 100) t",
-				"Texture (184, 192, 32, 16) t", "Texture (0, 0, 16, 8) t from (0.25, 0.5, 0.25, 0.25)", "Texture (0, 0, 16, 8) t from (0.25, 0.25, 0.25, 0.25) _TintColor=1,1,1,0.5",
+				"Texture (184, 192, 32, 16) t", "Texture (0, 0, 16, 8) t from (0.25, 0.5, 0.25, 0.25)", "Texture (0, 0, 16, 8) t from (0.25, 0.5, 0.25, 0.25) _TintColor=1,1,1,0.5",
+				"Texture (0, 0, 32, 32) t from (0.25, 0.75, 0.25, 0.25)",
 				"DrawTexture (2, 0, 16, 2) ", "DrawTexture (0, 2, 20, 16) ", "DrawTexture (2, 18, 16, 2) ", "Label (10, 10, 0, 0) hi" }, Host.drawn);
 			Func<int, string> digit = n => " from " + new Rect(3 * n / 32f, 0, 3 / 32f, 1);   // a 32-pixel strip of ten
 			Host.drawn.Clear();
@@ -144,6 +146,13 @@ public class UtilityTests : IDisposable
 		press(10, 10, 0, 1);
 		Assert.True(a.isEnd());
 		Assert.Null(a.isEndInfo());
+		a.show("plain\ntwo", 5, MyAlert.MODE_NONE, false);
+		steps(12);
+		Host.drawn.Clear();
+		step();
+		Assert.Contains("DrawTexture (0, 214.5, 320, 51) ", Host.drawn);   // two lines' height, as show(text) makes it
+		press(10, 10, 0, 1);
+		Assert.True(a.isEndInfo().end);
 		a.showNum(5, 2, 7);
 		steps(12);
 		press(140, 175, 0, 1);   // up on the first digit
@@ -161,7 +170,8 @@ public class UtilityTests : IDisposable
 	{
 		MyHash h = new MyHash();
 		h.set("name", "勇者");
-		h.set("lv", 12);
+		h.set("lv", 11);
+		h.set("lv", 12);   // takes the place of 11
 		h.setB("on", true);
 		h.setB("flags", new[] { true, false, true });
 		h.set("items", new[] { "a", "b" });
@@ -209,6 +219,7 @@ public class UtilityTests : IDisposable
 		Assert.True(w.isRangeXZ(Vector3.zero, 1, new Vector3(0, 5, 0.5f)));
 		Assert.True(w.hitPointRect(new Vector2(9.9f, 0), new Rect(0, 0, 10, 10)));
 		Assert.False(w.hitPointRect(new Vector2(10, 5), new Rect(0, 0, 10, 10)));
+		Assert.True(new MyWork.TilePos(1, 2) != null);
 		Assert.Equal(new[] { 2, 3, 1 }, w.sortSmall(new[] { 1, 2, 3 }, new[] { 30, 10, 20 }));
 		Assert.Equal(new[] { 1, 3, 2 }, w.sortBig(new[] { 1, 2, 3 }, new[] { 30, 10, 20 }));
 	}
@@ -261,6 +272,7 @@ public class UtilityTests : IDisposable
 			Assert.Equal("x", w.loadDmobile("worktest/m"));
 		}
 		finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+		Assert.True(w.isNet());   // this machine's Ethernet is up
 	}
 
 	[Fact]
@@ -280,7 +292,7 @@ public class UtilityTests : IDisposable
 		w.setAngo32(key, iv);
 		w.savePrefAngo("p", "秘密");
 		Assert.NotEqual("秘密", w.loadPref("p"));
-		Assert.Equal("秘密", w.trimSuper(w.loadPrefAngo("p")));
+		Assert.Equal("秘密", w.loadPrefAngo("p"));
 		List<string> list = new List<string> { "a", "b" };
 		Assert.Equal(list, (List<string>)w.stringToClass(w.classToString(list)));
 	}
@@ -324,9 +336,9 @@ public class UtilityTests : IDisposable
 		Animator a = new GameObject("a").AddComponent<Animator>();
 		Host.SetAnimator(a, "Run", 0.5f, "jump");
 		Assert.False(w.isAnimatorEnd(a, "Run"));
-		Assert.True(w.isAnimatorStateFullPath(a, "Run"));
-		Assert.True(w.isAnimatorState(a, "Base Layer.Run"));
-		Assert.False(w.isAnimatorState(a, "Base Layer.Walk"));
+		Assert.True(w.isAnimatorStateFullPath(a, "Base Layer.Run"));
+		Assert.True(w.isAnimatorState(a, "Run"));
+		Assert.False(w.isAnimatorState(a, "Walk"));
 		Assert.True(w.isAnimatorPara(a, "jump"));
 		Assert.False(w.isAnimatorPara(a, "fall"));
 		Assert.Equal(-1, w.getAnimatorLoopNum(a, "Walk"));
