@@ -31,7 +31,7 @@ public class GOEffectFadeOutNormalToThin : MonoBehaviour {
 		tra.localScale = v;
 		
 		if(timeC >= time){
-			tra.localScale = new Vector3(0.1f,0.1f,0.1f);
+			tra.localScale = new Vector3(v.x,0.1f,v.z);
 			
 			Destroy(this);
 			

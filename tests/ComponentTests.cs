@@ -63,6 +63,7 @@ public class ComponentTests : IDisposable
 		Near(new Vector3(1, 2, 1), tIn.localScale);
 		Assert.Null(tIn.GetComponent<GOEffectFadeInThinToNormal>());
 		Assert.Equal(0.1f, tOut.localScale.y);
+		Near(new Vector3(1, 0.1f, 1), tOut.localScale);   // only the height thin
 		Assert.Null(tOut.GetComponent<GOEffectFadeOutNormalToThin>());
 		Assert.True(Sx(tFromBig) > 1.4f && tFromBig.GetComponent<GOEffectFadeInBigToNormal>() != null);
 		Run(30);
