@@ -28,7 +28,7 @@ public class GOEffectRotateRe : MonoBehaviour
     {
         tra.rotation = Quaternion.RotateTowards(tra.rotation, Quaternion.Euler(targetRotation), speed2 * Time.deltaTime);
 
-        if (tra.rotation.eulerAngles == targetRotation)
+        if (tra.rotation.eulerAngles == Quaternion.Euler(targetRotation).eulerAngles)
         {
             makeTarget();
         }

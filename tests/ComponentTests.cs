@@ -134,6 +134,8 @@ public class ComponentTests : IDisposable
 		GOEffectRotateRe swing = Make<GOEffectRotateRe>();
 		swing.transform.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
 		swing.speed = 300;
+		GOEffectRotateRe swing0 = Make<GOEffectRotateRe>();   // from 0: on to 10, then -10
+		swing0.speed = 300;
 		Renderer rend = Make<Renderer>();
 		GOEffectTexAnime anime = rend.gameObject.AddComponent<GOEffectTexAnime>();
 		anime.tex = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
@@ -156,6 +158,7 @@ public class ComponentTests : IDisposable
 		Run(6);
 		Assert.Equal(5f, rot.transform.rotation.eulerAngles.y, 2);
 		Assert.Same(anime.tex[1], rend.material.mainTexture);
+		Assert.Equal(10f, swing0.transform.rotation.eulerAngles.y, 2);   // reached -10 (350), back to 10
 		rot.stop();
 		Run(12);
 		Assert.Equal(0f, rot.transform.rotation.eulerAngles.y, 3);
