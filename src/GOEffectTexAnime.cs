@@ -14,7 +14,7 @@ public class GOEffectTexAnime : MonoBehaviour
     {
         mat = gameObject.GetComponent<Renderer>().material;
         mat.mainTexture = tex[0];
-        animeC++;
+        animeC = 1 % tex.GetLength(0);
     }
 
     void Update()

@@ -139,6 +139,8 @@ public class ComponentTests : IDisposable
 		Renderer rend = Make<Renderer>();
 		GOEffectTexAnime anime = rend.gameObject.AddComponent<GOEffectTexAnime>();
 		anime.tex = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		Renderer rend1 = Make<Renderer>();
+		rend1.gameObject.AddComponent<GOEffectTexAnime>().tex = new Texture[] { anime.tex[2] };
 		Text text = Make<Text>("Point", true);
 		Point point = text.gameObject.AddComponent<Point>();
 		point.text = text;
@@ -158,6 +160,7 @@ public class ComponentTests : IDisposable
 		Run(6);
 		Assert.Equal(5f, rot.transform.rotation.eulerAngles.y, 2);
 		Assert.Same(anime.tex[1], rend.material.mainTexture);
+		Assert.Same(anime.tex[2], rend1.material.mainTexture);   // one texture: stays, no error
 		Assert.Equal(10f, swing0.transform.rotation.eulerAngles.y, 2);   // reached -10 (350), back to 10
 		rot.stop();
 		Run(12);
