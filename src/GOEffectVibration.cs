@@ -95,5 +95,7 @@ public class GOEffectVibration : MonoBehaviour
     {
         directionHorizontal = hori;
         directionVertical = vert;
+        onX = hori;
+        onY = vert;
     }
 }
