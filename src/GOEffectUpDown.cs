@@ -25,7 +25,7 @@ public class GOEffectUpDown : MonoBehaviour
 
     void Update()
     {
-        float yy = Mathf.Clamp(speed * dir * Time.deltaTime * time, -range, range) * trans.localScale.x;
+        float yy = Mathf.Clamp(speed * dir * time, -range, range) * trans.localScale.x;
         trans.localPosition = new Vector3(basePos.x, basePos.y + yy, basePos.z);
         time += Time.deltaTime;
         if (time >= loopTime)
