@@ -216,6 +216,12 @@ public class BattleTests
 		Assert.DoesNotContain("Golem", Play.Show());
 		Assert.False(map.appearEnemy(24, 20));
 		Assert.True(map.appearEnemy(13, 27));
+		map.loadMapSet(40);
+		Play.Wait(0.2f);	// enemies due in 0.5 s
+		Gd.sd.playerData.playerCharaData.setPos(6, 9);	// as the script command map does
+		map.loadMapSet(41);
+		Play.Wait(0.6f);
+		Assert.Empty(Map.Map.getAllEnemy().Where(e => e != null));	// none of map 40's comes up in the village
 		Assert.Empty(Host.errors);
 	}
 

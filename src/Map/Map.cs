@@ -236,6 +236,14 @@ namespace Map
 					Destroy(list_enemy[i].gameObject);
 				}
 			}
+			for (int i = 0; i < enemyAppearTimeList.Length; i++)
+			{
+				if (enemyAppearTimeList[i] != null)
+				{
+					Destroy(enemyAppearTimeList[i].enemy);
+					enemyAppearTimeList[i] = null;
+				}
+			}
 		}
 
 		/// <summary>
