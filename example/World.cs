@@ -342,10 +342,12 @@ public static class World
 		EventSys.Shop.Item item = slot.gameObject.AddComponent<EventSys.Shop.Item>();
 		item.button = slot;
 		item.ob_normal = Ui("normal", slot.transform, 0, 0, 0, 0);
-		item.text_normal_name = Text("text_normal_name", slot.transform, 0, 10, 90, 20);	// the name and icon show locked or not (setLock writes them)
-		item.img_normal_icon = Ui("img_normal_icon", slot.transform, -35, 10, 20, 20).AddComponent<Image>();
+		item.text_normal_name = Text("text_normal_name", item.ob_normal.transform, 0, 10, 90, 20);
+		item.img_normal_icon = Ui("img_normal_icon", item.ob_normal.transform, -35, 10, 20, 20).AddComponent<Image>();
 		item.text_normal_price = Text("text_normal_price", item.ob_normal.transform, 0, -10, 90, 20);
 		item.ob_lock = Ui("lock", slot.transform, 0, 0, 0, 0);
+		item.text_lock_name = Text("text_lock_name", item.ob_lock.transform, 0, 10, 90, 20);
+		item.img_lock_icon = Ui("img_lock_icon", item.ob_lock.transform, -35, 10, 20, 20).AddComponent<Image>();
 		item.sprites_icon = new Sprite[8];	// one per Game.Item.Type (no art here)
 		item.ob_select = Ui("select", slot.transform, 0, 0, 0, 0);
 		item.ob_select.SetActive(false);

@@ -85,6 +85,7 @@ public class ShopMenuSaveTests
 		C("button_numCancel"); Play.Wait(1);
 		Slot(4);
 		Assert.False(Picker());	// Thunder Book: locked
+		Assert.Contains("text_lock_name: 　Thunder Book\n", Shown());
 		Assert.Contains("text_des: Jellyx3 Sales start to be selling these\n", Shown());
 
 		C("button_cancel"); Play.Wait(1);

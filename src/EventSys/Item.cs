@@ -105,15 +105,15 @@ namespace EventSys
                 if (lib.get(item.id, ItemDataLib.Para.LOCK) <= 1)
                 {
                     //レベルで解放
-                    text_normal_name.text = SaveData.isJapanese() ? item.name : item.nameEn;
+                    text_lock_name.text = SaveData.isJapanese() ? item.name : item.nameEn;
                 }
                 else
                 {
                     //品物で解放
-                    text_normal_name.text = "?????";
+                    text_lock_name.text = "?????";
                 }
-                text_normal_name.text = "　" + text_normal_name.text;
-                img_normal_icon.sprite = sprites_icon[(int)item.type];
+                text_lock_name.text = "　" + text_lock_name.text;
+                img_lock_icon.sprite = sprites_icon[(int)item.type];
 
                 //buttonListener
                 w.setButtonClick(button, buttonMethod, index);
