@@ -99,6 +99,13 @@ public class BattleTests
 		Assert.Equal(1, Gd.getGold());
 		Assert.True(Gd.isZakoDead(40, 20, 24));
 		Assert.Contains("text_lv: Lv2", Play.Show());
+		MapChara[] two = { Play.Find("Goblin"), Play.Find("Golem") };
+		foreach (MapChara e in two) Battle.Battle.addNewEnemyStatusBar(e);
+		Play.Frames(1);
+		foreach (MapChara e in two) e.cdata.setP(Para.HP, 7);
+		Battle.EnemyStatusBar.upShowStatic();
+		Play.Frames(1);
+		Assert.Equal(2, Play.Show().Split('\n').Count(l => l.Contains("text_hp: HP7<size=14>")));	// every bar refreshes
 		Assert.Empty(Host.errors);
 	}
 

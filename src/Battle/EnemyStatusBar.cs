@@ -2,9 +2,9 @@
  * Shows one enemy's name, level, next exp, HP and MP in a bar that slides in from the left. The
  * bar stays while it keeps being refreshed or hit, then slides back and destroys itself after it
  * has been idle. Battle.addNewEnemyStatusBar creates it and calls init before Start, and Start
- * uses posID to place it. upShowStatic sets a static flag that an Update consumes to refresh the
- * texts. A refresh or a shake restarts the display timer, and the end of a shake removes the bar
- * if its enemy is gone or dead.
+ * uses posID to place it. upShowStatic counts a static request that each bar's Update takes once
+ * to refresh the texts. A refresh or a shake restarts the display timer, and the end of a shake
+ * removes the bar if its enemy is gone or dead.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,9 +57,9 @@ namespace Battle
         void Update()
         {
             shakeLoop();
-            if (upShow_on)
+            if (upShow_done != upShow_no)
             {
-                upShow_on = false;
+                upShow_done = upShow_no;
                 upShow();
             }
             move();
@@ -98,10 +98,11 @@ namespace Battle
             img_face.sprite = w.loadRSprite("Images/Battle/Face/face" + imgID);
         }
         //表示の更新
-        static bool upShow_on = false;
+        static int upShow_no = 0;
+        int upShow_done = upShow_no;
         public static void upShowStatic()
         {
-            upShow_on = true;
+            upShow_no++;
         }
         //表示の更新
         public void upShow()
