@@ -333,7 +333,7 @@ public class MapChara : MonoBehaviour {
 
 		tra.localPosition = Vector3.MoveTowards(tra.localPosition, move_pos, move_speed*Time.deltaTime);
 
-		if(Vector3.Distance(tra.localPosition, move_pos) < 0.01f || move_on){
+		if(Vector3.Distance(tra.localPosition, move_pos) < 0.01f){
 			move_on = false;
 			tra.localPosition = move_pos;
 		}
@@ -360,7 +360,7 @@ public class MapChara : MonoBehaviour {
 					cdata.setP(Chara.Para.NEXTEXP, GameData.getNextExp(cdata.getP(Chara.Para.LV) + lvCnt));
 
 					//30lvごと、または99lvで
-					if(lvCnt % 30 == 0 || lvCnt == 99){
+					if((cdata.getP(Chara.Para.LV) + lvCnt) % 30 == 0 || cdata.getP(Chara.Para.LV) + lvCnt == 99){
 						bonusNum++;
 					}
 				}else{

@@ -71,6 +71,13 @@ public class BattleTests
 		Play.TapAt(26, -17.7f);
 		Play.Wait(1);
 		Assert.Contains("  Player PLAYER tile 26,18 ", Play.Show());	// rows round like columns
+		MapChara npc = Play.Find("Event1");
+		Vector3 to = npc.transform.localPosition + new Vector3(1, 0, 0);
+		npc.move(to);
+		Play.Frames(1);
+		Assert.NotEqual(to, npc.transform.localPosition);	// it walks there
+		Play.Wait(0.5f);
+		Assert.Equal(to, npc.transform.localPosition);
 		Assert.Empty(Host.errors);
 	}
 
@@ -290,6 +297,11 @@ public class BattleTests
 		P.cdata.setP(Para.EXP, GameData.getNextExp(1) + GameData.getNextExp(2) - 3);
 		P.lvup(1);	// a slime's 3
 		Assert.Equal(new[] { 3, 0, GameData.getNextExp(3) }, new[] { Para.LV, Para.EXP, Para.NEXTEXP }.Select(P.cdata.getP));
+		P.cdata.setP(Para.LV, 29);
+		P.cdata.setP(Para.EXP, P.cdata.getP(Para.NEXTEXP) - 3);
+		float at = P.cdata.getPF(Map.Chara.ParaF.ATTACKTIME);
+		P.lvup(1);	// to 30: the attack time bonus
+		Assert.Equal(at - 0.1f, P.cdata.getPF(Map.Chara.ParaF.ATTACKTIME), 3);
 
 		MapChara bat = Play.Find("Slime");
 		bat.init(3, MapChara.Type.ENEMY, 3, 1, null);	// a bat guards with green, weak to fire, strong against thunder
