@@ -58,7 +58,7 @@ namespace EventSys{
 				return float.Parse(getP (index));
 			}
 			public bool isPIndex(int index){
-				if (index < para.Length) {
+				if (para != null && index < para.Length) {
 					return true;
 				}else{
 					return false;
