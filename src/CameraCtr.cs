@@ -79,7 +79,7 @@ public class CameraCtr : MonoBehaviour {
 	}
 
 	void lookChara(){
-		tra.rotation.SetLookRotation(target.position);
+		tra.LookAt(target.position);
 	}
 	
 

@@ -1438,7 +1438,7 @@ public class MapChara : MonoBehaviour {
 	}
 	
 	private DamageType checkDamageType(MapChara attacker, MapChara guarder, bool magic){
-		if(this.isWeakWeponAttack(attacker, guarder)){
+		if(!magic && this.isWeakWeponAttack(attacker, guarder)){
 			return DamageType.BIG;
 		}
 		

@@ -784,7 +784,7 @@ namespace EventSys
 		void scriptFile(int id)
 		{
 			scene = 0;
-			startScript(id, ob_ev);
+			startScript(id, ob_ev, game_mode);
 			breakCommandLoop();
 		}
 
@@ -1282,7 +1282,9 @@ namespace EventSys
 		void kill(int id)
 		{
 			gd.sd.mapData[Map.Map.mapID].setEventDead(id);
-			getObject(id).gameObject.GetComponent<MapChara>().npcDel();
+			Object ob = getObject(id);
+			if (ob == null) return;
+			ob.gameObject.GetComponent<MapChara>().npcDel();
 		}
 
 		void returnKill(int id)

@@ -152,13 +152,13 @@ namespace Game
 						switch (p) {
 						case Chara.Para.HP:
 								rate = lib_i.getF (i.id, ItemDataLib.Para.HP);
-								if (lib_i.get (i.id, ItemDataLib.Para.HP) > 0) {
+								if (lib_i.getF (i.id, ItemDataLib.Para.HP) > 0) {
 										isHitEquip = true;
 								}
 								break;
 						case Chara.Para.MP:
 								rate = lib_i.getF (i.id, ItemDataLib.Para.MP);
-								if (lib_i.get (i.id, ItemDataLib.Para.MP) > 0) {
+								if (lib_i.getF (i.id, ItemDataLib.Para.MP) > 0) {
 										isHitEquip = true;
 								}
 								break;

@@ -97,6 +97,7 @@ namespace Map
             tipPosX = c.tipPosX; tipPosY = c.tipPosY;
 
             name = c.name;
+            name_en = c.name_en;
             for (int i = 0; i < para.Length; i++)
                 para[i] = c.para[i];
             for (int i = 0; i < paraF.Length; i++)
