@@ -6,7 +6,7 @@ public class MyCGI {
   public static int userID = -1;
   public static string name = string.Empty;
 
-  private string URL = "http://game-server.example/unity/mobile/common/";
+  private string URL = "https://game-server.example/unity/mobile/common/";
   private string userDataSaveName = "ogononigiri";
   private string deviceID = string.Empty;
 

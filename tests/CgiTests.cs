@@ -8,6 +8,9 @@ using Xunit;
 // MyCGI against the game-server stand-in (stubs/GameServer) through the engine stand-in's WWW.
 public class CgiTests
 {
+	// this machine trusts the stand-in's own certificate, and no other that is not trusted already
+	static CgiTests() { ServicePointManager.ServerCertificateValidationCallback = (o, cert, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None || cert.GetCertHashString() == GameServer.certificate.GetCertHashString(); }
+
 	static string Run(Func<string> step)
 	{
 		for (int i = 0; i < 1000; i++) {
@@ -36,7 +39,7 @@ public class CgiTests
 	static void Post(GameServer server, string cgi, params string[] f)
 	{
 		using (WebClient c = new WebClient())
-			c.UploadValues("http://127.0.0.1:" + server.port + "/unity/mobile/common/" + cgi, new NameValueCollection { { "data", string.Join(MyCGI.sep, f) } });
+			c.UploadValues("https://127.0.0.1:" + server.port + "/unity/mobile/common/" + cgi, new NameValueCollection { { "data", string.Join(MyCGI.sep, f) } });
 	}
 
 	[Fact]

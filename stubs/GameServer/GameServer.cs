@@ -1,11 +1,15 @@
 // A stand-in for the game's server: answers user.cgi and ranking.cgi as MyCGI posts to them (field "data", fields joined by MyCGI.sep),
-// keeping users and rankings in memory. It listens on 127.0.0.1 at a free port; Host.urlHosts points MyCGI's host at it.
+// keeping users and rankings in memory. It answers HTTPS on 127.0.0.1 at a free port, with a self-signed certificate that openssl
+// makes once a run (GameServer.certificate: a client trusts just that one); Host.urlHosts points MyCGI's host at it.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
@@ -14,44 +18,83 @@ public class GameServer : IDisposable
 	const string sep = "%'&!#";	// MyCGI.sep
 	class User { public int id; public string device, name; }
 
+	public static readonly X509Certificate2 certificate = SelfSigned();
 	public readonly int port;
-	readonly HttpListener listener = new HttpListener();
+	readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 	readonly List<User> users = new List<User>();
 	readonly Dictionary<string, Dictionary<int, int>> rankings = new Dictionary<string, Dictionary<int, int>>();	// ranking id -> user id -> best score
 
 	public GameServer()
 	{
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start(); port = ((IPEndPoint)free.LocalEndpoint).Port; free.Stop();
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
+		port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		new Thread(Serve) { IsBackground = true }.Start();
 	}
 
-	public void Dispose() { listener.Close(); }
+	public void Dispose() { listener.Stop(); }
+
+	static X509Certificate2 SelfSigned()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "gameserver-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		try {
+			Openssl("req -x509 -newkey rsa:2048 -nodes -subj /CN=127.0.0.1 -days 1 -keyout " + dir + "/key.pem -out " + dir + "/cert.pem");
+			Openssl("pkcs12 -export -inkey " + dir + "/key.pem -in " + dir + "/cert.pem -out " + dir + "/server.pfx -passout pass: -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+			return new X509Certificate2(File.ReadAllBytes(dir + "/server.pfx"), "");
+		}
+		finally { Directory.Delete(dir, true); }
+	}
+
+	static void Openssl(string arguments)
+	{
+		using (Process p = Process.Start(new ProcessStartInfo("openssl", arguments) { UseShellExecute = false, RedirectStandardError = true })) {
+			string error = p.StandardError.ReadToEnd();
+			p.WaitForExit();
+			if (p.ExitCode != 0) throw new InvalidOperationException("openssl " + arguments + ": " + error);
+		}
+	}
 
 	void Serve()
 	{
 		while (true) {
-			HttpListenerContext c;
-			try { c = listener.GetContext(); } catch { return; }
-			string body;
-			using (StreamReader r = new StreamReader(c.Request.InputStream)) body = r.ReadToEnd();
-			string data = body.Split('&').Where(p => p.StartsWith("data=")).Select(p => WebUtility.UrlDecode(p.Substring(5))).FirstOrDefault() ?? "";
-			// MyWork.split2: empty fields drop out, the rest are trimmed
-			string[] f = data.Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
-			string path = c.Request.Url.AbsolutePath, answer = null;
-			lock (users) {
-				if (f.Length == 0) { }
-				else if (path.EndsWith("/user.cgi")) answer = UserCgi(f);
-				else if (path.EndsWith("/ranking.cgi")) answer = RankingCgi(f);
+			TcpClient client;
+			try { client = listener.AcceptTcpClient(); } catch { return; }
+			using (client)
+			using (SslStream tls = new SslStream(client.GetStream())) {
+				try { Answer(tls); } catch (IOException) { }	// a client that went away
 			}
-			if (answer == null) c.Response.StatusCode = 404;
-			byte[] b = Encoding.UTF8.GetBytes(answer ?? "");
-			c.Response.OutputStream.Write(b, 0, b.Length);
-			c.Response.Close();
 		}
 	}
+
+	// one HTTP/1.1 request: the request line, headers, a body of Content-Length bytes; one answer, then the connection closes
+	void Answer(SslStream tls)
+	{
+		tls.AuthenticateAsServer(certificate);
+		StreamReader r = new StreamReader(tls, Encoding.ASCII);
+		string path = r.ReadLine().Split(' ')[1], line;
+		int length = 0;
+		while ((line = r.ReadLine()) != "") {
+			if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15).Trim());
+			if (line.Equals("Expect: 100-continue", StringComparison.OrdinalIgnoreCase)) Write(tls, "HTTP/1.1 100 Continue\r\n\r\n");
+		}
+		char[] read = new char[length];
+		for (int got = 0; got < length; got += r.Read(read, got, length - got)) { }
+		string body = new string(read);
+		string data = body.Split('&').Where(p => p.StartsWith("data=")).Select(p => WebUtility.UrlDecode(p.Substring(5))).FirstOrDefault() ?? "";
+		// MyWork.split2: empty fields drop out, the rest are trimmed
+		string[] f = data.Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
+		string answer = null;
+		lock (users) {
+			if (f.Length == 0) { }
+			else if (path.EndsWith("/user.cgi")) answer = UserCgi(f);
+			else if (path.EndsWith("/ranking.cgi")) answer = RankingCgi(f);
+		}
+		byte[] b = Encoding.UTF8.GetBytes(answer ?? "");
+		Write(tls, "HTTP/1.1 " + (answer == null ? "404 Not Found" : "200 OK") + "\r\nContent-Length: " + b.Length + "\r\nConnection: close\r\n\r\n");
+		tls.Write(b, 0, b.Length);
+	}
+
+	static void Write(SslStream tls, string text) { byte[] b = Encoding.ASCII.GetBytes(text); tls.Write(b, 0, b.Length); }
 
 	User Find(string id) { return users.FirstOrDefault(u => u.id.ToString() == id); }
 
