@@ -39,9 +39,7 @@ public class MyHash {
         save += ","; 
       }
     }
-    string[] s = {name, save};
-    data.RemoveAll(x => x[0].Equals(name));  //同じ名前は上書き
-    data.Add(s);
+    set(name, save);
   }
 
   public void set(string name, int[] x) {
