@@ -1,4 +1,4 @@
-// The map and battle jobs (issue 4), played as the example plays them, then the rules they rest on.
+// The map and its battles, played as the example plays them, then the rules they rest on.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -270,7 +270,7 @@ public class BattleTests
 		Assert.Empty(Host.errors);
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- the rules the battles rest on ----
 	[Fact]
 	public void GuardRatingBandsAndAMissEndsTheCombo()
 	{

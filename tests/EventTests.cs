@@ -6,7 +6,7 @@ using EventSys;
 using Xunit;
 using static Harness;
 
-// Events (issue 5, items 1-3 and 6), played like the example: the maps' events start their scripts,
+// Events, played like the example: the maps' events start their scripts,
 // each group of script commands runs from the scripts of the data (map 41's events 10-19), the
 // screen blinks and shakes, the touch events change the map.
 public class EventTests
@@ -182,8 +182,8 @@ public class EventTests
 		Assert.True(Until(() => GameObject.Find("Ef_fade(Clone)") == null));
 		Assert.True(Until(() => GameObject.Find("Ef_fade_circle(Clone)") != null));
 		Assert.True(Until(() => GameObject.Find("Ef_event(Clone)") != null));
-		Vector3 cat = Play.Find("Event15").transform.position;
-		Assert.Equal(new Vector2(cat.x, cat.z), new Vector2(GameObject.Find("Ef_event(Clone)").transform.position.x, GameObject.Find("Ef_event(Clone)").transform.position.z));
+		Vector3 event15 = Play.Find("Event15").transform.position;
+		Assert.Equal(new Vector2(event15.x, event15.z), new Vector2(GameObject.Find("Ef_event(Clone)").transform.position.x, GameObject.Find("Ef_event(Clone)").transform.position.z));
 		Assert.True(Until(() => Said() == "Here is a picture."));
 		Assert.True(Sc.scriptCtrData.img_illust.gameObject.activeSelf);
 		Assert.Null(GameObject.Find("Ef_event(Clone)"));

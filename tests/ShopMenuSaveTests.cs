@@ -5,7 +5,7 @@ using EventSys;
 using Xunit;
 using static Harness;
 
-// Shop, inn, menu, save slots, the OK dialog and the info window (issue 5, items 4, 5, 7-10), played
+// Shop, inn, menu, save slots, the OK dialog and the info window, played
 // like the example: map 40's shop (event 20, script 201) and inn (event 21, script 202) by the start.
 public class ShopMenuSaveTests
 {
