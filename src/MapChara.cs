@@ -1414,11 +1414,11 @@ public class MapChara : MonoBehaviour {
 
 
 				if(enemy_boss){
-					UnityEngine.Vector2 masu = Map.Chara.calcMasuFromPos(basePosLocal);
+					Vector2 masu = Map.Chara.calcMasuFromPos(basePosLocal);
 					gd.setBossDead(Map.Map.mapID, (int)masu.x, (int)masu.y);
 					returnBgmFromBoss();
 				}else{
-					UnityEngine.Vector2 masu = Map.Chara.calcMasuFromPos(basePosLocal);
+					Vector2 masu = Map.Chara.calcMasuFromPos(basePosLocal);
 					gd.setZakoDead(Map.Map.mapID, (int)masu.x, (int)masu.y);
 				}
 				enemyDel();

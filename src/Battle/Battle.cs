@@ -270,7 +270,7 @@ namespace Battle
 
             //前方に範囲エフェクト表示
             GameObject ob = w.loadInstantiate("Prefabs/Battle/Ef/Magic/EfMagicArea", null, new Vector3(player.transform.position.x, 0.1f, player.transform.position.z));
-            var area = ob.GetComponent<global::Battle.Ef.Magic.AreaCircle>();
+            var area = ob.GetComponent<AreaCircle>();
             area.init(
                 (ItemDataLib.Element)lib_m.get(id, MagicDataLib.Para.ELEMENT),
                 (lib_m.get(id, MagicDataLib.Para.RANGE) + magicDefaultRange) * 2

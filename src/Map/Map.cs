@@ -660,7 +660,7 @@ namespace Map
 			ob.transform.localScale = Vector3.one;
 			ob.transform.position = new Vector3 (y, 0.5f, -x);
 			MapChara mc = ob.GetComponent<MapChara> ();
-			mc.init(lib_e.@get (id, EnemyDataLib.Para.IMG_ID),MapChara.Type.ENEMY,id,lib_e.@get(id,EnemyDataLib.Para.IMG_SIZE),this);
+			mc.init(lib_e.get (id, EnemyDataLib.Para.IMG_ID),MapChara.Type.ENEMY,id,lib_e.get(id,EnemyDataLib.Para.IMG_SIZE),this);
 			mc.setBaseMapPos (x, y);
 			ob.SetActive (false);
 			return ob;

@@ -46,7 +46,7 @@ namespace Battle.Ef.Magic
                 one.transform.SetParent(base_one.transform.parent);
                 one.transform.localPosition = Vector3.zero;
                 one.transform.localScale = Vector3.one;
-                var script = one.GetComponent<global::Battle.Ef.Magic.AreaCircleOne>();
+                var script = one.GetComponent<AreaCircleOne>();
 
                 //初期化
                 script.init(color, size);
