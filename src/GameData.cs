@@ -657,8 +657,7 @@ public class GameData : MonoBehaviour {
 			basic_exp = (int)(10f * (Mathf.Pow(2f,area)));//だんだん上がる
 		}
 		
-		int retexp = (int)(strongHosei[strong] * basic_exp * areaLv);
-		return retexp;
+		return (int)(strongHosei[strong] * basic_exp * areaLv);
 		
 	}
 	//敵の平均ゴールド　入力変数は敵ID
@@ -672,8 +671,7 @@ public class GameData : MonoBehaviour {
 	//敵の平均ゴールド　入力変数はドロップテーブルを作るときに使うため　↑の関数と同じ計算を行う
 	public static int getEnemyGold(int strong,int area,int areaLv){
 		
-		int getChangeExp = getEnemyExp (strong, area, areaLv) / 3;
-		return getChangeExp;
+		return getEnemyExp (strong, area, areaLv) / 3;
 		
 	}
 	

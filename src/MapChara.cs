@@ -849,8 +849,7 @@ public class MapChara : MonoBehaviour {
 			set_dis = 0;
 		}
 
-		Vector3 newpos = Vector3.MoveTowards(mypos, targetpos, set_dis);
-		return newpos;
+		return Vector3.MoveTowards(mypos, targetpos, set_dis);
 	}
 
 	//攻撃関係

@@ -106,8 +106,7 @@ public class MyHash {
     if (data == null || data.Length == 0) {
       return null;
     }
-    string[] s2 = data.Split(new char[] {','});
-    return s2;
+    return data.Split(new char[] {','});
   }
 
   public int[] gets(string name) {

@@ -281,8 +281,7 @@ public class MyWork : MonoBehaviour
 	public float toRoundDown(float f, int digit)
 	{
 		int drate = (int)Mathf.Pow(10, digit);//1かける digit数分の0を掛け算で出力
-		float returnValue = (int)((f * drate)) / 1.0f / drate;
-		return returnValue;
+		return (int)((f * drate)) / 1.0f / drate;
 	}
 
 	public int numUp(int endn,int nown)
@@ -576,8 +575,7 @@ public class MyWork : MonoBehaviour
 		//画面の中心ポイントを計算
 		var center = new Vector2(Screen.width / 2, Screen.height / 2);
 		//画面の中心ポイントからの差分を計算
-		var pos = new Vector2(screenPos.x - center.x, screenPos.y - center.y);
-		return pos;
+		return new Vector2(screenPos.x - center.x, screenPos.y - center.y);
 	}
 
 	//アニメーションのnameにstrが含まれるか
@@ -1097,8 +1095,6 @@ public class MyWork : MonoBehaviour
 	//暗号化する
 	public string ango(string d,string prm_key,string prm_iv)
 	{
-		string plainText = d;
-		
 		var rijndael = new RijndaelManaged();
 		rijndael.Padding = PaddingMode.Zeros;
 		
@@ -1117,7 +1113,7 @@ public class MyWork : MonoBehaviour
 		var mstream = new MemoryStream();
 		var cryptStream = new CryptoStream(mstream , encryptor , CryptoStreamMode.Write);
 		
-		enc = System.Text.Encoding.UTF8.GetBytes(plainText);
+		enc = System.Text.Encoding.UTF8.GetBytes(d);
 		
 		cryptStream.Write(enc, 0 , enc.Length);
 		cryptStream.FlushFinalBlock();
@@ -1130,8 +1126,6 @@ public class MyWork : MonoBehaviour
 	//複合する
 	public string hukugo(string d,string prm_key,string prm_iv)
 	{
-		string plainText = d;
-		
 		var rijndael = new RijndaelManaged();
 		rijndael.Padding = PaddingMode.Zeros;
 
@@ -1146,7 +1140,7 @@ public class MyWork : MonoBehaviour
 	
 		var decryptor = rijndael.CreateDecryptor(sKey,iVal);
 		
-		byte[] encrypted = System.Convert.FromBase64String(plainText);
+		byte[] encrypted = System.Convert.FromBase64String(d);
 		byte[] fromEncrypt = new byte[encrypted.Length];
 		
 		MemoryStream msDecrypt = new MemoryStream(encrypted);

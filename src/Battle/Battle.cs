@@ -338,8 +338,7 @@ namespace Battle
         {
             Game.Item equip = gd.sd.playerData.getEquipItem(Item.Type.EQUIP_MAGIC);
             if (equip == null || equip.isNull()) return -1;
-            int id = gd.lib_i.get(equip.id, ItemDataLib.Para.MAGIC);
-            return id;
+            return gd.lib_i.get(equip.id, ItemDataLib.Para.MAGIC);
         }
     }
 }

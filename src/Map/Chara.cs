@@ -259,8 +259,7 @@ namespace Map
 
         public static Vector2 calcMasuFromPos(Vector3 localPos)
         {
-            Vector2 pos = new Vector2(-(int)localPos.z, (int)localPos.x);
-            return pos;
+            return new Vector2(-(int)localPos.z, (int)localPos.x);
 
         }
 

@@ -210,7 +210,6 @@ namespace Map
 			Transform[] transforms2 = ob_parent_event.transform.GetComponentsInChildren<Transform>();
 			for (int i = 0; i < transforms2.Length; i++)
 			{
-				MapChara mc = transforms2 [i].gameObject.GetComponent<MapChara> ();
 				if(transforms2[i].name.Equals("Event"))
 				{
 					continue;
