@@ -1113,14 +1113,14 @@ public class MyWork : MonoBehaviour
 		var mstream = new MemoryStream();
 		var cryptStream = new CryptoStream(mstream , encryptor , CryptoStreamMode.Write);
 		
-		enc = System.Text.Encoding.UTF8.GetBytes(d);
+		src = System.Text.Encoding.UTF8.GetBytes(d);
 		
-		cryptStream.Write(enc, 0 , enc.Length);
+		cryptStream.Write(src, 0 , src.Length);
 		cryptStream.FlushFinalBlock();
 		
-		src = mstream.ToArray();
+		enc = mstream.ToArray();
 		
-		return System.Convert.ToBase64String(src);
+		return System.Convert.ToBase64String(enc);
 	}
 
 	//複合する
