@@ -30,12 +30,12 @@ public class GOEffectBigLost : MonoBehaviour {
 		//フレームが1なら一フレームで。　5なら5フレームをかけて消える	
 		
 		//α値消去
-		float a = image.color.a - 1f / (float)frame; 
+		float a = image.color.a - 1f / frame; 
 		if(a < 0){ a = 0;}
 		image.color = new Color(image.color.r,image.color.g,image.color.b,a);
    		
 		//大きくなる
-		float b = trans.localScale.x + (baseScale.x * size - baseScale.x)/(float)frame;
+		float b = trans.localScale.x + (baseScale.x * size - baseScale.x)/frame;
 		
 		if(b >= size * baseScale.x){//消すタイミング
 			Destroy(this.gameObject);	

@@ -523,10 +523,10 @@ public class GameData : MonoBehaviour {
 			return_int = 2 * lv;
 			break;
 		case Chara.Para.POWER:
-			return_int = (int)(5 * lv);
+			return_int = 5 * lv;
 			break;
 		case Chara.Para.GUARD:
-			return_int = (int)(5 * lv);
+			return_int = 5 * lv;
 			break;
 		default:
 			

@@ -143,7 +143,7 @@ public class MyAlert
                 for (int i = 0; i < info.num_keta; i++)
                 {
                     int dd = int.Parse(str.Substring(i, 1));
-                    float xx = (int)(MyDraw.scWbase - 40 * info.num_keta) / 2 + 40 * i;
+                    float xx = (MyDraw.scWbase - 40 * info.num_keta) / 2 + 40 * i;
                     
                     //↑
                     d.drawCopyScaled(img_num, xx, yy + 3, 40, 40, 100, 0, 10, 10);
@@ -158,7 +158,7 @@ public class MyAlert
                 d.fillRectRound(MyDraw.scWbase / 2 - 60, yy + height - 40 - 3, 120, 40);
 
                 str = "OK";
-                d.label(str, (int)((float)(MyDraw.scWbase / 2 - 60) + (120f - ((float)str.Length * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
+                d.label(str, (int)((MyDraw.scWbase / 2 - 60) + (120f - (str.Length * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
 
             }
             else
@@ -172,7 +172,7 @@ public class MyAlert
                 {
                     if (fc % 30 < 15)
                     {
-                        d.label("- PUSH -", (int)(MyDraw.scWbase - 12 * 4) / 2, yy + height - 12 - 3);
+                        d.label("- PUSH -", (MyDraw.scWbase - 12 * 4) / 2, yy + height - 12 - 3);
                     }
                 }
                 else if (mode == MODE_OKCANCEL)
@@ -182,13 +182,13 @@ public class MyAlert
                     d.fillRectRound(MyDraw.scWbase / 2 + 5, yy + height - 40 - 3, 120, 40);
 
                     str = "OK";
-                    d.label(str, (int)((float)(MyDraw.scWbase / 2 - 120 - 5) + (120f - ((float)str.Length * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
+                    d.label(str, (int)((MyDraw.scWbase / 2 - 120 - 5) + (120f - (str.Length * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
                     str = "キャンセル";
                     if (english)
                     {
                         str = "Cancel";
                     }
-                    d.label(str, (int)((float)(MyDraw.scWbase / 2 + 5) + (120f - ((float)w.lengthB(str) * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
+                    d.label(str, (int)((MyDraw.scWbase / 2 + 5) + (120f - (w.lengthB(str) * 6f)) / 2f), yy + height - 40 - 3 + 20 - 6);
                 }
             }
         }
@@ -235,7 +235,7 @@ public class MyAlert
 
                 for (int i = 0; i < info.num_keta; i++)
                 {
-                    float xx = (int)(MyDraw.scWbase - 40 * info.num_keta) / 2 + 40 * i;
+                    float xx = (MyDraw.scWbase - 40 * info.num_keta) / 2 + 40 * i;
 
                     if (t.tap(new Rect(xx, yy + 3, 40, 40)))
                     {

@@ -32,7 +32,7 @@ public class MyCamera : MonoBehaviour {
 
   public Rect calcAspect(float width, float height) {
     float aspect = width / height;
-    float screenAspect = (float)Screen.width / (float)Screen.height;
+    float screenAspect = (float)Screen.width / Screen.height;
     float aspectRatio = screenAspect / aspect; //画面比 / アスペクト比 1
     Rect rect = new Rect(0, 0, 1, 1); //このサイズにアスペクト比に調整して返す
 
@@ -101,7 +101,7 @@ public class MyCamera : MonoBehaviour {
   public static Vector3 getPos3D(Vector2 v) {
     Vector3 rv = Vector3.zero;
     rv.x = v.x / setW - 0.5f;
-    rv.y =  5 - ((float)v.y / setH);
+    rv.y =  5 - (v.y / setH);
     return rv;
   }
 }
