@@ -86,9 +86,8 @@ namespace EventSys
                 text_normal_name.text = SaveData.isJapanese() ? item.name : item.nameEn;
                 text_normal_name.text = "　" + text_normal_name.text + (mode == ItemListCtr.Mode.SELL ? "x" + item.num : string.Empty);
                 img_normal_icon.sprite = sprites_icon[(int)item.type];
-                // Mode 0 is BUY, so buying shows the buy price and selling shows the sell price
-                // from the item library.
-                text_normal_price.text = (int)mode == 0 ? string.Empty + lib.getPrice(item.id) : string.Empty + lib.getPriceSell(item.id);
+                // Buying shows the buy price and selling shows the sell price from the item library.
+                text_normal_price.text = mode == ItemListCtr.Mode.BUY ? string.Empty + lib.getPrice(item.id) : string.Empty + lib.getPriceSell(item.id);
             }
 
             public void setLock(ItemDataLib lib, Game.Item item, MyWork.ClickMethodInt buttonMethod, int localIndex)

@@ -52,10 +52,6 @@ namespace EventSys
             /// </summary>
             List<Item> list_buttonItems = new List<Item>();
 
-            /// <summary>
-            /// upItemList uses the literals 4 and 16 while getItemByLocalIndex uses PAGE_NUM, so
-            /// these must stay 4, 4 and 16 together.
-            /// </summary>
             public static int PAGE_COL = 4;
             public static int PAGE_ROW = 4;
             public static int PAGE_NUM = PAGE_COL * PAGE_ROW;
@@ -168,13 +164,13 @@ namespace EventSys
                 // Fills each row column by column and stops at the first index past the table or
                 // with an id of 0 or below, so goods after such an entry on this page are not
                 // shown.
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < PAGE_ROW; j++)
                 {
                     bool br = false;
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < PAGE_COL; i++)
                     {
-                        int localIndex = j * 4 + i;
-                        int index = page * 16 + localIndex;
+                        int localIndex = j * PAGE_COL + i;
+                        int index = page * PAGE_NUM + localIndex;
                         if (index >= items.Length || items.Length == 0 || items[index].id <= 0)
                         {
                             br = true;
@@ -237,8 +233,8 @@ namespace EventSys
                 // item 5 sold to this shop, and every listed condition must hold.
                 for (int i = 0; i < 3; i++)
                 {
-                    int needType = lib.get(item.id, 10 + i * 2);
-                    int needNum = lib.get(item.id, 11 + i * 2);
+                    int needType = lib.get(item.id, (int)ItemDataLib.Para.JOKEN_ITEM1 + i * 2);
+                    int needNum = lib.get(item.id, (int)ItemDataLib.Para.JOKEN_NUM1 + i * 2);
                     if (needType < 1)
                     {
                         break;
@@ -353,7 +349,7 @@ namespace EventSys
                     {
                         string name = string.Empty;
                         int needNum = 0;
-                        int needType = lib.get(item.id, 10 + i * 2);
+                        int needType = lib.get(item.id, (int)ItemDataLib.Para.JOKEN_ITEM1 + i * 2);
                         if (needType < 1)
                         {
                             break;
@@ -369,7 +365,7 @@ namespace EventSys
                         }
                         // The remaining amount is the required amount minus the amount already
                         // sold here, floored at 0; for example, needing 3 with 1 sold gives "x2".
-                        needNum = lib.get(item.id, 11 + i * 2) - data.getItemNum(needType);
+                        needNum = lib.get(item.id, (int)ItemDataLib.Para.JOKEN_NUM1 + i * 2) - data.getItemNum(needType);
                         if (needNum < 0)
                         {
                             needNum = 0;

@@ -135,7 +135,7 @@ namespace Game
 
 		public int calcEquipIndex (Item.Type type)
 		{
-				return (int)type - 2;
+				return (int)type - (int)Item.Type.EQUIP_WEPON;
 		}
 
 		public int getAllEquipPara (Chara.Para p)
