@@ -539,33 +539,33 @@ public class GameData : MonoBehaviour {
 	//浮動小数点型レーティング
 	public float getBasePara(Chara.ParaF p,int lv){
 		
-		float return_int = 0f;
+		float return_float = 0f;
 		
 		switch (p){
 		case Chara.ParaF.AVOID:
 				
 				//##ここから製品板
 				if(lv < 30){
-					return_int = 0.8f;
+					return_float = 0.8f;
 				}
 				else if(lv < 60){
-					return_int = 0.7f;
+					return_float = 0.7f;
 				}
 				else if(lv < 90){
-					return_int = 0.6f;
+					return_float = 0.6f;
 				}
 				else if(lv < 99){
-					return_int = 0.5f;
+					return_float = 0.5f;
 				}
 				else {
-					return_int = 0.4f;
+					return_float = 0.4f;
 				}
 				//##ここまで
 				
 				break;
 		}
 		
-		return return_int;
+		return return_float;
 		
 	}
 	

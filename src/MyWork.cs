@@ -1332,8 +1332,8 @@ public class MyWork : MonoBehaviour
 		if(Application.platform == RuntimePlatform.Android){
 			AndroidJavaClass AJC = new AndroidJavaClass("java/util/Locale");
             AndroidJavaObject defaultLocale = AJC.CallStatic<AndroidJavaObject>("getDefault");
-			AndroidJavaObject JP = AJC.GetStatic<AndroidJavaObject>("US"); 
-			lang = defaultLocale.Call<string>("getDisplayLanguage", JP);
+			AndroidJavaObject US = AJC.GetStatic<AndroidJavaObject>("US"); 
+			lang = defaultLocale.Call<string>("getDisplayLanguage", US);
 		}else{
 			lang = Application.systemLanguage.ToString();
 		}
